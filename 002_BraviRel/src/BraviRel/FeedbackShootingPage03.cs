@@ -1,0 +1,149 @@
+using ChartAndGraph;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace BraviRel
+{
+    /// <summary>
+    /// Pairwise history chart for shooting rounds, where field 0 equals 3 and field 3 is averaged.
+    /// </summary>
+    public class FeedbackShootingPage03 : MonoBehaviour
+    {
+        [SerializeField]
+        private Text m_partText;
+
+        [SerializeField]
+        private GraphChart m_craphChart;
+
+        public Image m_partImageUP;
+        public Image m_partImageDOWN;
+
+        public Text m_turnText01;
+        public Text m_turnText02;
+
+        private readonly string m_player = "Player 1";
+
+        private readonly string m_Turn = "회차";
+
+        #region 이벤트 관리 
+        void OnEnable()
+        {
+            FeedbackPageManager.OnShootingGameScoreList += ShootingGameScoreList;
+        }
+
+        void OnDisable()
+        {
+            FeedbackPageManager.OnShootingGameScoreList -= ShootingGameScoreList;
+        }
+        #endregion
+
+
+        #region 이벤트 등록 함수 
+        private void ShootingGameScoreList(List<int> data)
+        {
+            List<int> _list = new List<int>();
+
+            List<float> _list2 = new List<float>();
+
+            foreach (string _key in CyreNex.BraviRelDBManager.Instance.GetPlayerData.Keys)
+            {
+                if (DataManagementManager.Instance.GetFeedbackPageManagerUserSet >= int.Parse(_key.Substring(0, 2)))
+                {
+                    // Field 0 equal to 3 selects the records; fields 0 and 3 must be integer
+                    // strings.
+                    if (int.Parse(CyreNex.BraviRelDBManager.Instance.GetPlayerData[_key][0]) == 3)
+                    {
+                        _list.Add(int.Parse(CyreNex.BraviRelDBManager.Instance.GetPlayerData[_key][3]));
+                    }
+                }
+            }
+
+            int _num = 0;
+            int _count = 0;
+            // Two consecutive records make one point; an odd last record is left out.
+            for (int i = 0; i < _list.Count; ++i)
+            {
+                _count++;
+                _num += _list[i];
+                if (_count == 2)
+                {
+                    _list2.Add(_num * 0.5f);
+                    _num = 0;
+                    _count = 0;
+                }
+            }
+
+            // Fewer than one average reaches the else branch, which throws on an empty list.
+            if (_list2.Count > 1)
+            {
+                //마지막 2
+                m_craphChart.DataSource.StartBatch();
+                m_craphChart.DataSource.ClearCategory(m_player);
+
+                float _score = _list2[_list2.Count - 2];
+                float _score2 = _list2[_list2.Count - 1];
+                // Earlier minus later, so positive means the score dropped.
+                float _score3 = _score - _score2;
+
+                m_partText.text = Math.Abs(_score3).ToString("N0");
+
+                if (_score3 > 0)
+                {
+                    m_partImageUP.gameObject.SetActive(false);
+                    m_partImageDOWN.gameObject.SetActive(true);
+                }
+                else if (_score3 < 0)
+                {
+                    m_partImageUP.gameObject.SetActive(true);
+                    m_partImageDOWN.gameObject.SetActive(false);
+                }
+                else
+                {
+                    m_partImageUP.gameObject.SetActive(false);
+                    m_partImageDOWN.gameObject.SetActive(false);
+                }
+
+                m_craphChart.DataSource.HorizontalViewSize = _list2.Count - 1;
+
+                // Last 10 averages only; with 15, plotting starts at index 5, labelled "6회차".
+                int _num6 = _list2.Count - 10;
+                int _num7 = _list2.Count;
+
+                if (_num6 <= 0)
+                {
+                    _num6 = 0;
+                }
+
+                if (_num7 > 10)
+                {
+                    _num7 = 10;
+                    m_craphChart.DataSource.HorizontalViewSize = _num7 - 1;
+                }
+
+                m_turnText01.text = (_num6 + 1).ToString() + m_Turn;
+
+                for (int i = 0; i < _num7; ++i)
+                {
+                    m_turnText02.text = (_num6 + 1).ToString() + m_Turn;
+
+                    double _number5 = i * 1.0f;
+                    double _val2 = _list2[_num6] * 1f;
+                    _num6++;
+                    m_craphChart.DataSource.AddPointToCategory(m_player, _number5, _val2, -1);
+                }
+
+
+                m_craphChart.DataSource.EndBatch();
+            }
+            else
+            {
+                m_partText.text = Math.Abs(_list2[0]).ToString("N0");
+                m_partImageUP.gameObject.SetActive(true);
+                m_partImageDOWN.gameObject.SetActive(false);
+            }
+        }
+        #endregion
+    }
+}

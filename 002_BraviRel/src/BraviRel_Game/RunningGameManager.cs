@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace BraviRel_Game
+{
+    public class RunningGameManager : MonoBehaviour
+    {
+        public delegate void RunningGameEventHandler(); // 달리기 게임 이벤트
+
+        public enum RunningGamePlayerType
+        {
+            User = 0, //사용자
+            Computer // 컴퓨터
+        }
+
+        public static event RunningGameEventHandler OnGameEnd; // 정지
+
+        [SerializeField]
+        private GameObject m_stadium;
+        [SerializeField]
+        private GameObject m_line;
+
+        [SerializeField]
+        private int mentalCode;
+        public int GetMentalCode //집중력 이미지 
+        {
+            get { return mentalCode; }
+        }
+        public int SetMentalCode //집중력 이미지 
+        {
+            set { mentalCode = value; }
+        }
+
+        [SerializeField]
+        private int difficultyCode;
+        public int GetDifficultyCode // 게임 난이도
+        {
+            get { return difficultyCode; }
+        }
+
+        public int SetDifficultyCode // 게임 난이도
+        {
+            set { difficultyCode = value; }
+        }
+
+
+
+        private readonly Vector3 m_lineVector = new Vector3(0, 0.1f, 0.167f);
+
+        private readonly float m_maxMoveSpeed = 30;
+        private bool m_isStart = false; // 시작 했는가
+        private bool m_isEnd = false; //끝났는가
+
+        private float m_stadiumMoveSpeed;
+        [SerializeField]
+        private Transform m_podium_1, m_podium_2, m_podium_3;
+
+        [SerializeField]
+        private List<RunningGamePlayer> m_runningGamePlayer = new List<RunningGamePlayer>();
+
+        private void OnEnable()
+        {
+            BraviRel_Main.GameManager.OnGameStart += GameStartEvent;
+            BraviRel_Main.GameManager.OnGameEnd += DelegateGameEnd;
+            m_isEnd = false;
+            m_isStart = false;
+            m_isOne = true;
+            m_stadiumMoveSpeed = 0;
+
+            m_line.transform.localPosition = m_lineVector;
+            m_stadium.transform.localPosition = Vector3.zero;
+        }
+        private void OnDisable()
+        {
+            BraviRel_Main.GameManager.OnGameStart -= GameStartEvent;
+            BraviRel_Main.GameManager.OnGameEnd -= DelegateGameEnd;
+            m_isEnd = false;
+            m_isStart = false;
+            m_isOne = true;
+            m_stadiumMoveSpeed = 0;
+        }
+        private void DelegateGameEnd() // 게임 끝났을 때
+        {
+            m_line.transform.localPosition = new Vector3(0, 0.1f, 5f);
+            m_isEnd = true;
+        }
+        private void GameStartEvent() // 게임 시작 알림 
+        {
+            m_isStart = true;
+        }
+        private bool m_isOne = true;
+        private void Update()
+        {
+            if (!m_isStart) // 게임 시작 이후만
+            {
+                return;
+            }
+
+            if (BraviRel_Main.GameManager.Instance.GetGameStop ||
+                BraviRel_Main.GameManager.Instance.GetButtonStop)
+            {
+                return;
+            }
+
+            if (m_stadium.transform.localPosition.x < -60)
+            {
+                m_stadium.transform.localPosition = Vector3.zero;
+                return;
+            }
+
+            if (m_isEnd)
+            {
+                if (m_stadiumMoveSpeed > 0)
+                {
+                    m_stadiumMoveSpeed -= 15f * Time.deltaTime;
+                }
+                else
+                {
+                    if (m_isOne)
+                    {
+                        m_isOne = false;
+                        m_runningGamePlayer.Sort((a, b) => a.gameObject.transform.localPosition.x.CompareTo(b.gameObject.transform.localPosition.x));
+                        m_runningGamePlayer[2].SetPodiumTransform = m_podium_1;
+                        m_runningGamePlayer[1].SetPodiumTransform = m_podium_2;
+                        m_runningGamePlayer[0].SetPodiumTransform = m_podium_3;
+                    }
+                    m_stadiumMoveSpeed = 0;
+                    if (OnGameEnd != null) // 게임 끝 이벤트
+                    {
+                        OnGameEnd();
+                    }
+                  
+                }
+            }
+            else
+            {
+                if (m_stadiumMoveSpeed < m_maxMoveSpeed)
+                {
+                    m_stadiumMoveSpeed += 3 * Time.deltaTime;
+                }
+                else
+                {
+                    m_stadiumMoveSpeed = m_maxMoveSpeed;
+                }
+            }
+            // 게임 진행 되는 배경
+            m_stadium.transform.Translate(Vector3.left * (m_stadiumMoveSpeed *Time.deltaTime));
+            m_line.transform.Translate(Vector3.back * (m_stadiumMoveSpeed * Time.deltaTime));
+        }
+    }
+}

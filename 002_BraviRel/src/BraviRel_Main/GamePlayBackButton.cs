@@ -1,0 +1,19 @@
+using UnityEngine;
+using BraviRel;
+
+namespace BraviRel_Main
+{
+    public class GamePlayBackButton : ButtonInterface
+    {
+        public delegate void ButtonEventHandler();
+        public static event ButtonEventHandler OnClick;
+
+        public void ClickButton()
+        {
+            if (OnClick != null)
+                OnClick();
+
+            SoundManager.Instance.ButtonClick(SoundManager.Buttontype.BackClick);
+        }
+    }
+}
