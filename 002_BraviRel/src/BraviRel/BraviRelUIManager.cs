@@ -143,10 +143,12 @@ namespace BraviRel
 
 		private void OnEnable()
         {
+            BraviRelThinkgearManager.OnThinkgearState += ThinkgearStateUI;
         }
 
 		private void OnDisable ()
         {
+            BraviRelThinkgearManager.OnThinkgearState -= ThinkgearStateUI;
         }
 
 
@@ -154,8 +156,8 @@ namespace BraviRel
         private void ThinkgearStateUI(BraviRelThinkgearManager.ThinkgearStateType nowThinkgearState)
         {
             // Warnings are handled only while the top of the history is one of these in-session
-            // screens. Reading the last entry needs a non-empty history, so a screen must have
-            // been pushed before any headset state arrives.
+            // screens. A report that arrives before any screen is pushed is ignored.
+            if (m_stateUI.Count == 0) { return; }
             if (m_stateUI[m_stateUI.Count - 1].ToString().Equals(StateUI.BrainOlympicsMainScreen.ToString()) ||
                 m_stateUI[m_stateUI.Count - 1].ToString().Equals(StateUI.OlympicPlayMenu.ToString()) || 
                 m_stateUI[m_stateUI.Count - 1].ToString().Equals(StateUI.GamePlayMenu.ToString()) ||

@@ -212,9 +212,9 @@ namespace BraviRel
                 }
             }
             if (OnNationalFlagGameScoreAVE != null)
-                OnNationalFlagGameScoreAVE(((int)(countByFlagGame * 0.5f)).ToString());
+                OnNationalFlagGameScoreAVE(((int)(scoreByFlagGame * 0.5f)).ToString());
             if (OnNationalFlagGameAVE != null)
-                OnNationalFlagGameAVE(((int)(scoreByFlagGame * 0.5f)).ToString());
+                OnNationalFlagGameAVE(((int)(countByFlagGame * 0.5f)).ToString());
 
             // Only the first two records are read, so fewer than two flag-game records throws
             // here. Each Count field holds three numbers joined by '!', such as "12!3!15".

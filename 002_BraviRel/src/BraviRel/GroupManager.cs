@@ -53,7 +53,7 @@ namespace BraviRel
             m_scrollObject.SetActive(false);
             for (int i = 0; i < m_list.Count; i++)
             {
-                m_list[i].GetComponentInChildren<Toggle>().isOn = false;
+                m_list[i].GetComponentInChildren<Toggle>(true).isOn = false;
                 m_list[i].SetActive(false);
             }
             m_inputField.text = string.Empty;
@@ -77,7 +77,7 @@ namespace BraviRel
 
             for (int i = 0; i < m_list.Count; i++)
             {
-                m_list[i].GetComponentInChildren<Toggle>().isOn = false;
+                m_list[i].GetComponentInChildren<Toggle>(true).isOn = false;
                 m_list[i].SetActive(false);
             }
 
@@ -115,7 +115,7 @@ namespace BraviRel
                     {
                         if (m_list.Count > num)
                         {
-                            m_list[num].GetComponentInChildren<Text>().text = data[i];
+                            m_list[num].GetComponentInChildren<Text>(true).text = data[i];
                             m_list[num].SetActive(true);
                         }
                         else
@@ -124,7 +124,7 @@ namespace BraviRel
                             // under a scaled canvas would otherwise change the item's size.
                             GameObject go = Instantiate(m_groupObject);
                             go.transform.SetParent(m_contentObject.transform);
-                            go.GetComponentInChildren<Text>().text = data[i];
+                            go.GetComponentInChildren<Text>(true).text = data[i];
                             go.transform.localScale = Vector3.one;
                             go.GetComponent<RectTransform>().localPosition = Vector3.zero;
                             go.SetActive(true);

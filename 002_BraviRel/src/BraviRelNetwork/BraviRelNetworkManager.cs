@@ -118,6 +118,7 @@ namespace BraviRelNetwork
                 {
                     OnSetTitlePopup(TitlePopupManager.TitlePopupUI.SignIn_Success, name);
                 }
+                DataManagementManager.Instance.SetUserName = name;
             }
             else
             {
@@ -296,6 +297,8 @@ namespace BraviRelNetwork
                 {
                     OnSetTitlePopup(TitlePopupManager.TitlePopupUI.SignIn_Success, name);
                 }
+                DataManagementManager.Instance.SetUserID = m_signInTempID;
+                DataManagementManager.Instance.SetUserName = name;
 
                 if (m_autoSignIn)
                 {

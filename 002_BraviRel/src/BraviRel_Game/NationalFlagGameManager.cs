@@ -201,7 +201,7 @@ namespace BraviRel_Game
         private void StartCountUiOn(GameUiManager.Signal num)
         {
 
-            if (num == GameUiManager.Signal.White)
+            if (num == GameUiManager.Signal.go)
             {
                 m_startUiAnimator.enabled = true;
             }

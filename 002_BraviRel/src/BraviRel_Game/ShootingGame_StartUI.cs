@@ -34,7 +34,7 @@ namespace BraviRel_Game
         }
         private void StartCountUiOn(BraviRel_Main.GameUiManager.Signal num) // 카운트 다운
         {
-            if (num.Equals(BraviRel_Main.GameUiManager.Signal.Go))
+            if (num.Equals(BraviRel_Main.GameUiManager.Signal.go))
             {
                 m_animator.enabled = true;
 

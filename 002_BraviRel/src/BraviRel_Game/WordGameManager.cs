@@ -436,7 +436,7 @@ namespace BraviRel_Game
 
         private void StartCountUiOn(BraviRel_Main.GameUiManager.Signal num)
         {
-            if (num == BraviRel_Main.GameUiManager.Signal.Start)
+            if (num == BraviRel_Main.GameUiManager.Signal.go)
             {
                 m_startUiAnimator.enabled = true;
             }

@@ -173,7 +173,7 @@ namespace BraviRel_Main
 
         private void ThinkgearState(BraviRelThinkgearManager.ThinkgearStateType thinkgearStateType)
         {
-            if (thinkgearStateType != BraviRelThinkgearManager.ThinkgearStateType.Normal)
+            if (thinkgearStateType != BraviRelThinkgearManager.ThinkgearStateType.Good)
             {
                 m_isStop = true;
             }

@@ -1,0 +1,7 @@
+namespace BraviRel
+{
+    public interface ButtonInterface
+    {
+        void ClickButton();
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenroRix
+{
+    public interface BluetoothContent
+    {
+        void StartBT();
+        void SettingsBT();
+        bool IsAvailableBT();
+        bool IsEnabledBT();
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenroRix
+{
+    public interface MemberContent
+    {
+        void Login(string id, string pw);
+        void SignUp(InputList inputList);
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenroRix
+{
+    public interface NetworkContent
+    {
+        string GetNetworkName();
+        bool IsJoin();
+    }
+}

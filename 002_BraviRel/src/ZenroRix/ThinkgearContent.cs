@@ -1,0 +1,6 @@
+namespace ZenroRix
+{
+    public interface ThinkgearContent
+    {
+    }
+}

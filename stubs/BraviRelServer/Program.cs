@@ -1,0 +1,43 @@
+// Starts the game server stand-in on 127.0.0.1 and the port given by --port or 002_BraviRel/Resources/ipdb.txt.
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+
+namespace BraviRelServer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int index = Array.IndexOf(args, "--port");
+            int port = index >= 0 && index + 1 < args.Length ? int.Parse(args[index + 1]) : PortFromIpdb();
+            if (port <= 0)
+            {
+                Console.Error.WriteLine("no port: pass --port N or run inside the repository (002_BraviRel/Resources/ipdb.txt)");
+                return 1;
+            }
+            new Server(port).Start();
+            Console.WriteLine("listening on 127.0.0.1:" + port);
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+
+        private static int PortFromIpdb()
+        {
+            foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+            {
+                for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                {
+                    string path = Path.Combine(dir.FullName, "002_BraviRel", "Resources", "ipdb.txt");
+                    if (File.Exists(path))
+                    {
+                        string line = File.ReadAllLines(path).FirstOrDefault(l => l.StartsWith("PORT="));
+                        return line == null ? 0 : int.Parse(line.Substring(5));
+                    }
+                }
+            }
+            return 0;
+        }
+    }
+}

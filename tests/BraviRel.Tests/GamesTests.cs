@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BraviRel_Game;
+using BraviRel_Main;
+using BraviRelHost;
+using com.calrano.thinkgeartest;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace BraviRel.Tests
+{
+    /// <summary>
+    /// M2 (each game from the mind-type OK to the single-game feedback) and M4 (the headset during a game).
+    /// </summary>
+    public class GamesTests
+    {
+        [Fact]
+        public void Running_HighReadingWins_FeedbackGivesBestAverageStars()
+        {
+            Play(0, "Focus", 90, 50);
+            Engine.Run(30.5f);
+            Host.Headset(0, 30, 50);
+            RunUntil("SingleGameFeedback/Content");
+
+            Assert.Equal(Host.Find("RunningGame/Podium1").transform.position, Host.Find("RunningGame/Player").transform.position);
+            // seconds 0-30 read 90, 31-60 read 30: (31 * 90 + 30 * 30) / 61 = 60
+            Assert.Equal("최고 점수 : 90", Text("Content/Best"));
+            Assert.Equal("평균 점수 : 60", Text("Content/Average"));
+            Assert.Equal(3, Stars("Content"));
+            Host.Click("SingleGameFeedbackOK");
+            Engine.Run(1f);
+            Assert.True(Host.Find("MainCover").activeSelf);
+            Assert.False(Host.Find("RunningGame/Player").activeInHierarchy);
+        }
+
+        [Fact]
+        public void Swimming_LowMeditationFinishesLast()
+        {
+            Play(1, "Meditation", 90, 10);
+            RunUntil("SingleGameFeedback/Content");
+
+            Assert.Equal(Host.Find("SwimmingGame/Podium3").transform.position, Host.Find("SwimmingGame/Player").transform.position);
+            Assert.Equal("평균 점수 : 10", Text("Content/Average"));
+            Assert.Equal(1, Stars("Content"));
+        }
+
+        [Fact]
+        public void Rowing_HighZenWins()
+        {
+            Play(2, "Zen", 100, 80);
+            RunUntil("SingleGameFeedback/Content");
+
+            Assert.Equal(Host.Find("RowingGame/Podium1").transform.position, Host.Find("RowingGame/Player").transform.position);
+            Assert.Equal("최고 점수 : 90", Text("Content/Best"));
+            Assert.Equal(5, Stars("Content"));
+        }
+
+        [Fact]
+        public void Shooting_ScoreAndGoodBadMissFollowTheDiscsTapped()
+        {
+            Play(3, "Focus", 50, 50);
+            string target = Host.Find("ShootingStartUI/Disc").GetComponent<Image>().sprite.name;
+            GameObject end = Host.Find("ShootingEnd");
+            int good = 0, bad = 0, miss = 0;
+            ShootingGame_Target.ShootingTargetEventHandler missed = (name, pos) => { if (name == target && !end.activeSelf) miss++; };
+            ShootingGame_Target.OnTargetMiss += missed;
+            try
+            {
+                // the first four target discs are hit, then one other disc, then the targets fly by
+                while (!end.activeSelf)
+                {
+                    ShootingGame_Target disc = Engine.AllObjects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<ShootingGame_Target>())
+                        .FirstOrDefault(d => d != null && (good < 4 ? d.name == target : bad == 0 && d.name != target));
+                    if (disc == null)
+                    {
+                        Engine.Step();
+                        continue;
+                    }
+                    Host.Click("Discs/" + disc.name);
+                    if (disc.name == target) good++; else bad++;
+                }
+            }
+            finally
+            {
+                ShootingGame_Target.OnTargetMiss -= missed;
+            }
+
+            Assert.True(miss > 0);
+            Assert.Equal(Math.Max(0, 4 * 10 - 5 - 5 * miss).ToString(), Text("ShootingEnd/TotalScore"));
+            Assert.Equal(new[] { "4", miss.ToString(), "1" }, new[] { Text("ShootingEnd/Good"), Text("ShootingEnd/Miss"), Text("ShootingEnd/Bad") });
+            Host.Click("ShootingEndOK");
+            RunUntil("SingleGameFeedback/Content");
+            Assert.Equal("평균 점수 : 50", Text("Content/Average"));
+        }
+
+        [Fact]
+        public void NationalFlag_ThreePairsAndOneMiss()
+        {
+            Play(4, "Focus", 50, 50);
+            Engine.Run(2f);
+            List<List<string>> pairs = Enumerable.Range(0, 10).Select(i => "Board0/Card" + i)
+                .GroupBy(card => Host.Find(card + "/Flag").GetComponent<Image>().sprite.name).Select(g => g.ToList()).ToList();
+            Assert.Equal(5, pairs.Count);
+            foreach (List<string> pair in pairs.Take(3))
+            {
+                Pick(pair[0], pair[1]);
+            }
+            Pick(pairs[3][0], pairs[4][0]);
+            RunUntil("NationalFlagEnd");
+
+            // 3 * 20 - 5
+            Assert.Equal(new[] { "1번 째", "3", "1", "55" },
+                new[] { Text("NationalFlagEnd/Round"), Text("NationalFlagEnd/Success"), Text("NationalFlagEnd/Fail"), Text("NationalFlagEnd/TotalScore") });
+            Assert.Equal(3, Stars("NationalFlagEnd"));
+            Host.Click("NationalFlagEndOK");
+            RunUntil("SingleGameFeedback/Content");
+        }
+
+        [Fact]
+        public void Word_GoodMissAndCountFollowTheButtonsPicked()
+        {
+            Play(5, "Focus", 50, 50);
+            foreach (bool[] picks in new[] { new[] { true }, new[] { false, true }, new[] { true } })
+            {
+                Host.Click("WordNext");
+                foreach (bool correct in picks)
+                {
+                    Host.Click(Enumerable.Range(0, 4).Select(i => "Step2/Answer" + i).First(answer => Upright(answer) == correct));
+                }
+                Engine.Run(1.1f);
+            }
+            RunUntil("WordEnd");
+
+            // 10 - 5 + 10 + 10
+            Assert.Equal(new[] { "3", "1", "25" }, new[] { Text("WordEnd/Good"), Text("WordEnd/Miss"), Text("WordEnd/TotalScore") });
+            Assert.Equal(2, Stars("WordEnd"));
+            Assert.Equal(4, GameManager.Instance.GetGameScore.GetWordGamePlayCount);
+            Host.Click("WordEndOK");
+            RunUntil("SingleGameFeedback/Content");
+        }
+
+        [Fact]
+        public void Headset_PoorTakenOffOrOff_FreezesAndWarns_GoodResumes()
+        {
+            Play(0, "Focus", 50, 50);
+            Engine.Run(5f);
+            Image clock = Host.Find("GameTime").GetComponent<Image>();
+
+            foreach (Action bad in new Action[] { () => Host.Headset(51, 50, 50), () => Host.Headset(200, 0, 0), () => ThinkgearPlugins.PoweredOn = false })
+            {
+                bad();
+                Engine.Step();
+                float frozen = clock.fillAmount;
+                Engine.Run(2f);
+                Assert.Equal(frozen, clock.fillAmount);
+                Assert.Single(new[] { "ThinkgearPoor", "ThinkgearDesorption", "ThinkgearPower" }, warning => Host.Find(warning).activeSelf);
+
+                ThinkgearPlugins.PoweredOn = true;
+                Host.Headset(0, 50, 50);
+                Engine.Run(11f);
+                Assert.True(clock.fillAmount > frozen);
+                Assert.DoesNotContain(new[] { "ThinkgearPoor", "ThinkgearDesorption", "ThinkgearPower" }, warning => Host.Find(warning).activeSelf);
+            }
+        }
+
+        /// <summary>
+        /// From the main menu to the game's start (countdown over): the carousel at game, the mind type given, easy.
+        /// </summary>
+        private static void Play(int game, string mindType, int attention, int meditation)
+        {
+            TestKit.Start("1.Main");
+            Host.Headset(0, attention, meditation);
+            Host.Click("BrainOlympics");
+            Host.Click("SinglePlay");
+            Host.Find("GameScroll").GetComponent<MagneticScrollView.MagneticScrollRect>().ScrollTo(game);
+            Host.Click("GameSelectionOK");
+            Host.SetToggle(mindType, true);
+            Host.Click("MentalSelectionOK");
+            while (!GameManager.Instance.GetGameStart)
+            {
+                Engine.Step();
+            }
+        }
+
+        private static void RunUntil(string shown)
+        {
+            for (int frame = 0; frame < 30 * 90 && !Host.Find(shown).activeInHierarchy; frame++)
+            {
+                Engine.Step();
+            }
+            Assert.True(Host.Find(shown).activeInHierarchy, shown);
+        }
+
+        private static void Pick(string first, string second)
+        {
+            Host.Click(first);
+            Host.Click(second);
+            Engine.Run(1f);
+        }
+
+        private static bool Upright(string answer)
+        {
+            Transform letters = Host.Find(answer + "/Letters").transform;
+            return letters.GetChild(0).localRotation.Equals(Quaternion.identity) && letters.GetChild(1).localRotation.Equals(Quaternion.identity);
+        }
+
+        private static string Text(string path)
+        {
+            return Host.Find(path).GetComponent<Text>().text;
+        }
+
+        private static int Stars(string parent)
+        {
+            return Enumerable.Range(0, 5).Count(i => Host.Find(parent + "/Star" + i).GetComponent<Image>().enabled);
+        }
+    }
+}

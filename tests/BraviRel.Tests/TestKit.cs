@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using BraviRelHost;
+using UnityEngine;
+
+namespace BraviRel.Tests
+{
+    /// <summary>
+    /// Starts a scene as the host does, with the server stand-in in this process and fresh devices.
+    /// </summary>
+    public static class TestKit
+    {
+        private static BraviRelServer.Server m_server;
+
+        public static BraviRelServer.Server Server
+        {
+            get
+            {
+                if (m_server == null)
+                {
+                    string[] ipdb = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "ipdb.txt"));
+                    m_server = new BraviRelServer.Server(int.Parse(ipdb[2].Split('=')[1]));
+                    m_server.Start();
+                }
+                return m_server;
+            }
+        }
+
+        /// <summary>
+        /// A fresh start: nothing saved, an empty server, the headset and phone as new.
+        /// </summary>
+        public static void Start(string scene)
+        {
+            Server.Reset();
+            com.calrano.thinkgeartest.ThinkgearPlugins.Reset();
+            com.calrano.zenrorix.NativeClass.Reset();
+            Engine.Reset();
+            if (Directory.Exists(Application.persistentDataPath))
+            {
+                Directory.Delete(Application.persistentDataPath, true);
+            }
+            Host.Start(scene);
+        }
+
+        /// <summary>
+        /// The app closed and opened again: what it saved and the server's data stay.
+        /// </summary>
+        public static void Restart(string scene)
+        {
+            Engine.Reset();
+            Host.Start(scene);
+        }
+    }
+}

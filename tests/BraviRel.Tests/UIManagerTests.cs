@@ -1,0 +1,60 @@
+using BraviRelHost;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace BraviRel.Tests
+{
+    public class UIManagerTests
+    {
+        static bool Active(string name)
+        {
+            GameObject go = Host.Find(name);
+            return go != null && go.activeInHierarchy;
+        }
+
+        [Fact]
+        public void T12_ScreensHistoryBackPopupAndHeadsetWarnings()
+        {
+            TestKit.Start("0.Title");
+            BraviRelUIManager manager = BraviRelUIManager.Instance;
+            bool back = false;
+            BraviRelUIManager.ActiveBackButtonEventHandler onBack = value => back = value;
+            BraviRelUIManager.OnActiveBackButton += onBack;
+            try
+            {
+                manager.SignUpMenuActivationUI();
+                Assert.False(Active("BraviRelUIManager/SignUp"));
+                Engine.Step();
+                Assert.True(Active("BraviRelUIManager/SignUp") && !back);
+                manager.FindIDMenuActivationUI();
+                Engine.Step();
+                Assert.True(Active("BraviRelUIManager/FindID") && !Active("BraviRelUIManager/SignUp") && back);
+                manager.StartBackButton();
+                Assert.True(Active("BraviRelUIManager/SignUp") && !Active("BraviRelUIManager/FindID") && !back);
+                Assert.Equal("Button_BackClick", Host.Find("SoundManager/Button").GetComponent<AudioSource>().lastPlayedClip.name);
+
+                manager.SetPopupMessage("에러", "잠시 후 다시 시도해주세요.");
+                manager.StartFailPopupWindow();
+                Engine.Step();
+                Assert.Equal("에러", Host.Find("BraviRelUIManager/Popup/Title").GetComponent<Text>().text);
+                Assert.Equal("잠시 후 다시 시도해주세요.", Host.Find("BraviRelUIManager/Popup/Contents").GetComponent<Text>().text);
+
+                // The headset manager as 1.Main holds it, on an in-session screen.
+                manager.TrainingMenuActivationUI();
+                new GameObject("BraviRelThinkgearManager").AddComponent<BraviRelThinkgearManager>();
+                Engine.Step(2);
+                Assert.False(Active("Popup/ConnectionError"));
+                Host.Headset(50, 50, 50);
+                Engine.Step();
+                Assert.True(Active("Popup/ConnectionError") && !Active("Popup/ConnectionFailed") && !Active("Popup/DisConnected"));
+                Host.Headset(0, 50, 50);
+                Assert.False(Active("Popup/ConnectionError"));
+            }
+            finally
+            {
+                BraviRelUIManager.OnActiveBackButton -= onBack;
+            }
+        }
+    }
+}
