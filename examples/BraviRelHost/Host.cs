@@ -90,7 +90,7 @@ namespace BraviRelHost
         }
 
         /// <summary>
-        /// The active objects that show something: texts, fields, toggles and buttons.
+        /// The active objects that show something: texts, fields, toggles, buttons and open popups.
         /// </summary>
         public static string Show()
         {
@@ -106,10 +106,12 @@ namespace BraviRelHost
                 InputField field = go.GetComponent<InputField>();
                 Toggle toggle = go.GetComponent<Toggle>();
                 Button button = go.GetComponent<Button>();
+                Animator animator = go.GetComponent<Animator>();
                 if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) { parts.Add("\"" + text.text.Replace("\n", "\\n") + "\""); }
                 if (field != null) { parts.Add("input \"" + field.text + "\""); }
                 if (toggle != null) { parts.Add(toggle.isOn ? "toggle on" : "toggle off"); }
                 if (button != null) { parts.Add(button.interactable ? "button" : "button (locked)"); }
+                if (animator != null && animator.GetBool("AniOn")) { parts.Add("popup open"); }
                 if (parts.Count > 0)
                 {
                     sb.Append(PathOf(go)).Append("  ").Append(string.Join("  ", parts)).Append('\n');

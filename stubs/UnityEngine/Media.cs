@@ -28,7 +28,9 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
+        AudioClip m_audioClip;
+
+        public AudioClip clip { get { return m_audioClip; } set { m_audioClip = value; } }
 
         public bool isPlaying { get; private set; }
 

@@ -29,6 +29,8 @@ namespace BraviRel.Tests
             Assert.Equal("최고 점수 : 90", Text("Content/Best"));
             Assert.Equal("평균 점수 : 60", Text("Content/Average"));
             Assert.Equal(3, Stars("Content"));
+            List<double[]> points = Host.Find("Content/Graph").GetComponent<ChartAndGraph.GraphChart>().DataSource.Points["Player 1"];
+            Assert.Equal(new[] { 61.0, 100 - 90, 100 - 30 }, new[] { points.Count, points[0][1], points[60][1] });
             Host.Click("SingleGameFeedbackOK");
             Engine.Run(1f);
             Assert.True(Host.Find("MainCover").activeSelf);

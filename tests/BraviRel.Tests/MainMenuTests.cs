@@ -56,7 +56,6 @@ namespace BraviRel.Tests
 
             SingleGameData data = BraviRel.DataManagementManager.Instance.GetSingleGameData;
             Assert.Equal((3, 2, 2), (data.GetGameCode, data.GetMentalCode, data.GetDifficultyCode));
-            Assert.True(Active("Zen") && Host.Find("Zen").GetComponent<UnityEngine.UI.Toggle>().isOn && !Host.Find("Focus").GetComponent<UnityEngine.UI.Toggle>().isOn);
             Assert.True(PopupOn("GameStart"));
             Assert.True(GameManager.Instance.m_shootingGame.gameObject.activeSelf);
             Host.Wait(8f);

@@ -238,7 +238,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T8_FindGroupListsMatchesAndPutsThePickInTheForm_EmptySearchShowsError()
+        public void T8_FindGroupListsMatchesAndPutsThePickInTheForm_EmptySearchOrNoServerShowsError()
         {
             Start(false);
             Open("Main/SignUpMenu");
@@ -246,15 +246,26 @@ namespace BraviRel.Tests
             Host.Click("FindGroupMenu/Search");
             Assert.True(Active("FindGroupMenu/Error"));
 
-            string group = TestKit.Server.Groups.First();
-            PickGroup(group.Substring(1));
+            PickGroup("Brain");
             Assert.False(Active("FindGroupMenu/Error"));
-            Assert.Contains(group, Host.Show());
-            Host.SetToggle("FindGroupMenu/Scroll/Content/GroupItem", true);
+            string list = Host.Show();
+            Assert.True(list.Contains("Seoul Brain Center") && list.Contains("Busan Brain Center") && !list.Contains("Daegu"));
+            Host.SetToggle("FindGroupMenu/Scroll/Content/GroupItem(Clone)", true);
             Host.Click("FindGroupMenu/Select");
             Host.Wait(0.6f);
             Assert.False(Active("FindGroupMenu"));
-            Assert.Equal(group, TextOf("SignUp/Group"));
+            Assert.Equal("Seoul Brain Center", TextOf("SignUp/Group"));
+
+            TestKit.Server.Stop();
+            try
+            {
+                PickGroup("Brain");
+                Assert.Contains("\"에러\"", Host.Show());
+            }
+            finally
+            {
+                TestKit.Server.Start();
+            }
         }
 
         static void FillSignUp(string id, string pwConfirm)
@@ -267,7 +278,7 @@ namespace BraviRel.Tests
             Host.Type("SignUp/MailLocal", Local);
             Host.Type("SignUp/MailDomain", Domain);
             PickGroup(TestKit.Server.Groups.First());
-            Host.SetToggle("FindGroupMenu/Scroll/Content/GroupItem", true);
+            Host.SetToggle("FindGroupMenu/Scroll/Content/GroupItem(Clone)", true);
             Host.Click("FindGroupMenu/Select");
             Host.Wait(0.6f);
         }

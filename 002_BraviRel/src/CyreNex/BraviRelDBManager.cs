@@ -68,8 +68,7 @@ namespace CyreNex
         public void SavaPlayerData(string data)
         {
             string[] separator = data.Split('_');
-            m_playerData.Remove(separator[0]);
-            m_playerData.Add(separator[0], separator.Skip(1).ToList());
+            m_playerData[separator[0]] = separator.Skip(1).ToList();
         }
 
         public void ConnectDB_CheckID(Mflag_DB.mFlag mFlag, string data, System.Action<bool, string> result)
@@ -156,6 +155,8 @@ namespace CyreNex
 
             DBConnectManager.b_Loaded = false;
             DBConnectManager.response = string.Empty;
+            // ConnectDB이 작업 스레드에서 읽는 ipdb를 미리 불러둔다
+            Resources.Load("ipdb");
             string quary = (int)mFlag + ":" + data;
             System.Threading.Thread thread = new System.Threading.Thread(() => DBConnectManager.ConnectDB(quary));
             thread.IsBackground = true;

@@ -329,8 +329,8 @@ public static class DBConnectManager
             {
                 if (state.sb.Length > 1)
                     response = state.sb.ToString();
-                receiveDone.Set();
                 b_Loaded = true;
+                receiveDone.Set();
             }
         }
         catch (System.Exception e)

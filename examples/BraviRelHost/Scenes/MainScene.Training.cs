@@ -11,11 +11,11 @@ namespace BraviRelHost
 	public static partial class MainScene
 	{
 		/// <summary>
-		/// Adds "TrainingMode" (BraviRelTrainingManager) and "Feedback" (FeedbackPageManager) under root, both hidden.
+		/// Fills MainScene's TrainingPanel (BraviRelTrainingManager) and FeedbackPanel (FeedbackPageManager, seven tabs and pages).
 		/// </summary>
 		public static void BuildTraining(GameObject root)
 		{
-			GameObject training = SceneKit.Obj("TrainingMode", root, false);
+			GameObject training = Named(root, "TrainingPanel");
 			GameObject import = SceneKit.Text("ImportText", training, "트레이닝 정보를 불러오는 중입니다.").gameObject;
 			GameObject start = SceneKit.Obj("StartText", training, false);
 			SceneKit.Add<RecurrenceInformationText>(SceneKit.Text("RecurrenceInformationText", start).gameObject);
@@ -23,8 +23,9 @@ namespace BraviRelHost
 			report.gameObject.SetActive(false);
 			BraviRelTrainingManager manager = SceneKit.Add<BraviRelTrainingManager>(training, "m_importText", import, "m_startText", start, "m_feedbackCheckButton", report);
 			SceneKit.Button("TrainingStartButton", start, manager.StartTrainingGame);
+			MenuButton("TrainingBack", training, BraviRelButtonManager_Main.ButtonType_Main.MainBack);
 
-			GameObject feedback = SceneKit.Obj("Feedback", root, false);
+			GameObject feedback = Named(root, "FeedbackPanel");
 			GameObject tabs = SceneKit.Obj("FeedbackTabs", feedback);
 			GameObject[] pages = new GameObject[7];
 			for (int i = 0; i < pages.Length; i++)
@@ -64,10 +65,20 @@ namespace BraviRelHost
 			HistoryPage<FeedbackWordPage03>(pages[6], "Page03");
 
 			SceneKit.Add<FeedbackPageManager>(feedback, "m_feedbackPage", pages);
+			MenuButton("FeedbackBack", feedback, BraviRelButtonManager_Main.ButtonType_Main.MainBack);
+		}
+
+		static GameObject Named(GameObject root, string name)
+		{
+			foreach (Transform child in root.GetComponentsInChildren<Transform>(true))
+			{
+				if (child.name == name) return child.gameObject;
+			}
+			return null;
 		}
 
 		// Grade, two-point chart, ability and scope of one set.
-		private static void RatingPage<T>(GameObject page) where T : Component
+		static void RatingPage<T>(GameObject page) where T : Component
 		{
 			GameObject go = SceneKit.Obj("Page01", page);
 			SceneKit.Add<T>(go, "m_ratingText", SceneKit.Text("RatingText", go), "m_craphChart", SceneKit.Add<GraphChart>(SceneKit.Obj("GraphChart", go)),
@@ -75,7 +86,7 @@ namespace BraviRelHost
 		}
 
 		// Three counts and the mental efficiency with its three images (high, middle, low).
-		private static void CountPage<T>(GameObject page, string first, string second, string third) where T : Component
+		static void CountPage<T>(GameObject page, string first, string second, string third) where T : Component
 		{
 			GameObject go = SceneKit.Obj("Page02", page);
 			Image[] images = { SceneKit.Image("MentalHigh", go), SceneKit.Image("MentalMiddle", go), SceneKit.Image("MentalLow", go) };
@@ -84,7 +95,7 @@ namespace BraviRelHost
 		}
 
 		// Change between the last two sets, its arrow, and the chart of up to ten sets.
-		private static void HistoryPage<T>(GameObject page, string name) where T : Component
+		static void HistoryPage<T>(GameObject page, string name) where T : Component
 		{
 			GameObject go = SceneKit.Obj(name, page);
 			SceneKit.Add<T>(go, "m_partText", SceneKit.Text("PartText", go), "m_craphChart", SceneKit.Add<GraphChart>(SceneKit.Obj("GraphChart", go)),

@@ -13,7 +13,7 @@ namespace BraviRelHost
         /// Object names (for H7/H8 and the host's click): panels MainPanel, BrainOlympicsPanel, GameSelectionPanel,
         /// MentalSelectionPanel, TrainingPanel (H8 fills it), FeedbackPanel (H8); "GameUI" (shown while a game runs, holds
         /// the GamePlayBack button); popups GameStart, GameOff, SingleGameFeedback (H7 adds the feedback content), Set,
-        /// InternetError. The GameManager's six game fields are H7's; MainUiManager gets the same three mini games here.
+        /// InternetError; a popup's buttons sit in its "Content" child, shown while it is open. The GameManager's six game fields are H7's; MainUiManager gets the same three mini games here.
         /// </summary>
         public static void Build()
         {
@@ -89,10 +89,11 @@ namespace BraviRelHost
 
             GameObject popups = SceneKit.Obj("Popups", canvas);
             Animator gameOff = Popup("GameOff", popups, true);
-            MenuButton("GamePlayBackYes", gameOff.gameObject, BraviRelButtonManager_Main.ButtonType_Main.GamePlayBackYes);
-            MenuButton("GamePlayBackNo", gameOff.gameObject, BraviRelButtonManager_Main.ButtonType_Main.GamePlayBackNo);
+            GameObject gameOffContent = PopupContent(gameOff);
+            MenuButton("GamePlayBackYes", gameOffContent, BraviRelButtonManager_Main.ButtonType_Main.GamePlayBackYes);
+            MenuButton("GamePlayBackNo", gameOffContent, BraviRelButtonManager_Main.ButtonType_Main.GamePlayBackNo);
             Animator feedback = Popup("SingleGameFeedback", popups, true);
-            MenuButton("SingleGameFeedbackOK", feedback.gameObject, BraviRelButtonManager_Main.ButtonType_Main.SingleGameFeedbackOK);
+            MenuButton("SingleGameFeedbackOK", PopupContent(feedback), BraviRelButtonManager_Main.ButtonType_Main.SingleGameFeedbackOK);
             SceneKit.Add<MainPopupManager>(popups, "m_gameStart", Popup("GameStart", popups, true), "m_gameOff", gameOff,
                 "m_singleGameFeedback", feedback, "m_set", Popup("Set", popups, false), "m_internetError", Popup("InternetError", popups, false),
                 "m_thinkgearPower", SceneKit.Obj("ThinkgearPower", popups, false), "m_thinkgearPoor", SceneKit.Obj("ThinkgearPoor", popups, false),
@@ -143,6 +144,14 @@ namespace BraviRelHost
         static Animator Popup(string name, GameObject parent, bool active)
         {
             return SceneKit.Add<Animator>(SceneKit.Obj(name, parent, active));
+        }
+
+        // The part of a popup its open animation shows ("Content", H7's GamesPopupClip plays the animation).
+        static GameObject PopupContent(Animator popup)
+        {
+            GameObject go = SceneKit.Obj("Content", popup.gameObject, false);
+            SceneKit.Add<GamesPopupClip>(popup.gameObject, "m_animator", popup, "m_content", go);
+            return go;
         }
     }
 }
