@@ -90,7 +90,7 @@ namespace BraviRelHost
         }
 
         /// <summary>
-        /// The active objects that show something: texts, fields, toggles, buttons and open popups.
+        /// The active objects that show something: texts, fields, toggles, buttons, images, open popups and what can be tapped.
         /// </summary>
         public static string Show()
         {
@@ -111,7 +111,12 @@ namespace BraviRelHost
                 if (field != null) { parts.Add("input \"" + field.text + "\""); }
                 if (toggle != null) { parts.Add(toggle.isOn ? "toggle on" : "toggle off"); }
                 if (button != null) { parts.Add(button.interactable ? "button" : "button (locked)"); }
+                Image image = go.GetComponent<Image>();
                 if (animator != null && animator.GetBool("AniOn")) { parts.Add("popup open"); }
+                if (animator != null && animator.GetBool("is_moving")) { parts.Add("moving"); }
+                if (image != null && image.enabled && image.sprite != null) { parts.Add("image " + image.sprite.name); }
+                if (text != null && go.transform.localEulerAngles.z != 0f) { parts.Add("turned " + go.transform.localEulerAngles.z); }
+                if (button == null && toggle == null && (go.GetComponent<IPointerClickHandler>() != null || go.GetComponent<IPointerDownHandler>() != null)) { parts.Add("tap"); }
                 if (parts.Count > 0)
                 {
                     sb.Append(PathOf(go)).Append("  ").Append(string.Join("  ", parts)).Append('\n');

@@ -74,6 +74,11 @@ namespace BraviRel.Tests
             Open(90, Set1.Concat(Set2).ToArray());
             Assert.Equal("2회차 12번째 게임부터 시작합니다.", Text("RecurrenceInformationText"));
             Assert.True(Host.Find("FeedbackCheckButton").activeSelf);
+            Host.Click("FeedbackCheckButton");
+            Assert.Equal("70", Text("FocusText")); // set 1: 60, 80
+            Host.Click("FeedbackBack");
+            Host.Click("Training");
+            RunUntil("StartText");
             Host.Click("TrainingStartButton");
             Assert.Equal((0, 0, 1), Playing());
             RunUntil("SingleGameFeedback/Content");

@@ -73,8 +73,8 @@ namespace BraviRel
         public static event SetTrainingGameEventHandler OnSetTrainingGame;
 
         /// <summary>
-        /// Carries the text that DataCallBack passes on, which is the player data string returned
-        /// by the download, not the round text built in SetTrainingGame.
+        /// Carries the text that DataCallBack passes on: the round text built in SetTrainingGame,
+        /// which the player data download hands back.
         /// </summary>
         public delegate void RecurrenceInformationTextEvent(string recurrenceInformation);
 
@@ -409,8 +409,8 @@ namespace BraviRel
             recurrenceInformationBuilder.Append(m_orderString);
 
             Debug.Log("!!!! " + Time.realtimeSinceStartup);
-            // The round text is passed to the download call. The listeners are then given the
-            // returned contentsData instead.
+            // The round text is passed to the download call, which hands it back as contentsData
+            // once the player data is loaded.
             BraviRelDBManager.Instance.ConnectDB_DownloadPlayerData(DataManagementManager.Instance.GetUserID, order, recurrenceInformationBuilder.ToString(), DataCallBack);
         }
 
