@@ -19,8 +19,9 @@ namespace BraviRel.Tests
                 if (m_server == null)
                 {
                     string[] ipdb = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "ipdb.txt"));
-                    m_server = new BraviRelServer.Server(int.Parse(ipdb[2].Split('=')[1]));
-                    m_server.Start();
+                    BraviRelServer.Server server = new BraviRelServer.Server(int.Parse(ipdb[2].Split('=')[1]));
+                    server.Start();
+                    m_server = server;
                 }
                 return m_server;
             }
