@@ -37,7 +37,7 @@ namespace BraviRelHost
                 {
                     continue;
                 }
-                if (IsActive(go))
+                if (go.activeInHierarchy)
                 {
                     return go;
                 }
@@ -90,14 +90,16 @@ namespace BraviRelHost
         }
 
         /// <summary>
-        /// The active objects that show something: texts, fields, toggles, buttons, images, open popups and what can be tapped.
+        /// The active objects that show something: texts, fields, toggles, buttons, images (and how full), open popups, a carousel's selected element,
+        /// where scripts placed or turned things, and what can be tapped.
         /// </summary>
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
+            string Xyz(Vector3 v) => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z);
             foreach (GameObject go in Engine.AllObjects)
             {
-                if (go == null || !IsActive(go))
+                if (go == null || !go.activeInHierarchy)
                 {
                     continue;
                 }
@@ -114,8 +116,11 @@ namespace BraviRelHost
                 Image image = go.GetComponent<Image>();
                 if (animator != null && animator.GetBool("AniOn")) { parts.Add("popup open"); }
                 if (animator != null && animator.GetBool("is_moving")) { parts.Add("moving"); }
-                if (image != null && image.enabled && image.sprite != null) { parts.Add("image " + image.sprite.name); }
-                if (text != null && go.transform.localEulerAngles.z != 0f) { parts.Add("turned " + go.transform.localEulerAngles.z); }
+                if (image != null && image.enabled && image.sprite != null) { parts.Add("image " + image.sprite.name + (image.fillAmount < 1f ? " filled " + image.fillAmount.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) : "")); }
+                if (parts.Count > 0 && text != null && go.transform.localEulerAngles != Vector3.zero) { parts.Add("turned " + Xyz(go.transform.localEulerAngles)); }
+                MagneticScrollView.MagneticScrollRect scroll = go.GetComponent<MagneticScrollView.MagneticScrollRect>();
+                if (scroll != null && go.transform.childCount > 0) { parts.Add("selected " + go.transform.GetChild(scroll.CurrentSelectedIndex).name); }
+                if (go.transform.localPosition != Vector3.zero && Array.Exists(go.GetComponents<MonoBehaviour>(), m => m.GetType().Assembly == typeof(BraviRel_Main.GameManager).Assembly)) { parts.Add("at " + Xyz(go.transform.localPosition)); }
                 if (button == null && toggle == null && (go.GetComponent<IPointerClickHandler>() != null || go.GetComponent<IPointerDownHandler>() != null)) { parts.Add("tap"); }
                 if (parts.Count > 0)
                 {
@@ -145,6 +150,12 @@ namespace BraviRelHost
                     case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
                     case "headset":
                         string[] values = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (values[1] == "on" || values[1] == "off")
+                        {
+                            com.calrano.thinkgeartest.ThinkgearPlugins.PoweredOn = values[1] == "on";
+                            Engine.Step();
+                            break;
+                        }
                         Headset(int.Parse(values[1]), int.Parse(values[2]), int.Parse(values[3]));
                         break;
                     case "network":
@@ -153,7 +164,7 @@ namespace BraviRelHost
                         break;
                     case "show": output.Write(Show()); break;
                     case "quit": return false;
-                    default: output.WriteLine("commands: click <object>, type <object> <text>, toggle <object> on|off, wait <seconds>, headset <poorSignal> <attention> <meditation>, network <name> true|false, show, quit"); break;
+                    default: output.WriteLine("commands: click <object>, type <object> <text>, toggle <object> on|off, wait <seconds>, headset <poorSignal> <attention> <meditation>, headset on|off, network <name> true|false, show, quit"); break;
                 }
             }
             catch (Exception e)
@@ -186,18 +197,6 @@ namespace BraviRelHost
                 throw new ArgumentException("no object " + nameOrPath);
             }
             return go;
-        }
-
-        private static bool IsActive(GameObject go)
-        {
-            for (Transform t = go.transform; t != null; t = t.parent)
-            {
-                if (!t.gameObject.activeSelf)
-                {
-                    return false;
-                }
-            }
-            return true;
         }
 
         private static string PathOf(GameObject go)

@@ -1,4 +1,4 @@
-// Starts the game server stand-in on 127.0.0.1 and the port given by --port or 002_BraviRel/Resources/ipdb.txt.
+// Starts the game server stand-in on 127.0.0.1 and the port in 002_BraviRel/Resources/ipdb.txt.
 using System;
 using System.IO;
 using System.Linq;
@@ -8,13 +8,12 @@ namespace BraviRelServer
 {
     public static class Program
     {
-        public static int Main(string[] args)
+        public static int Main()
         {
-            int index = Array.IndexOf(args, "--port");
-            int port = index >= 0 && index + 1 < args.Length ? int.Parse(args[index + 1]) : PortFromIpdb();
+            int port = PortFromIpdb();
             if (port <= 0)
             {
-                Console.Error.WriteLine("no port: pass --port N or run inside the repository (002_BraviRel/Resources/ipdb.txt)");
+                Console.Error.WriteLine("no port: run inside the repository (002_BraviRel/Resources/ipdb.txt)");
                 return 1;
             }
             new Server(port).Start();

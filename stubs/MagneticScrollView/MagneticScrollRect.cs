@@ -5,8 +5,6 @@ namespace MagneticScrollView
 {
     public class MagneticScrollRect : MonoBehaviour
     {
-        public SelectionChangeEvent onSelectionChange = new SelectionChangeEvent();
-
         private int m_currentSelectedIndex;
 
         public int CurrentSelectedIndex { get { return m_currentSelectedIndex; } }
@@ -22,14 +20,12 @@ namespace MagneticScrollView
 
         public void ScrollBack() { ScrollTo(m_currentSelectedIndex - 1); }
 
-        // Selects the element at index (kept inside the elements) and raises onSelectionChange when it changes.
+        // Selects the element at index, kept inside the elements.
         public void ScrollTo(int index)
         {
             if (index > transform.childCount - 1) index = transform.childCount - 1;
             if (index < 0) index = 0;
-            if (index == m_currentSelectedIndex) return;
             m_currentSelectedIndex = index;
-            onSelectionChange.Invoke(transform.GetChild(index).gameObject);
         }
     }
 }

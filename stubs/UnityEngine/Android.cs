@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
 
-        public T Call<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, args)); }
-
         public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
 
         public T CallStatic<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, args)); }
@@ -29,10 +27,8 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             FieldInfo field = m_type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
-            if (field != null) return Wrap<T>(field.GetValue(null));
-            PropertyInfo property = m_type.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static);
-            if (property == null) throw new MissingMemberException(m_type.FullName, fieldName);
-            return Wrap<T>(property.GetValue(null));
+            if (field == null) throw new MissingFieldException(m_type.FullName, fieldName);
+            return Wrap<T>(field.GetValue(null));
         }
 
         object Invoke(string methodName, object[] args)

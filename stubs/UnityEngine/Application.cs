@@ -26,7 +26,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return (float)Engine.DeltaTime; } }
-        public static float time { get { return (float)Engine.s_time; } }
         public static float realtimeSinceStartup { get { return (float)Engine.s_time; } }
     }
 
@@ -34,13 +33,12 @@ namespace UnityEngine
     {
         public static int width { get { return 1080; } }
         public static int height { get { return 1920; } }
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout;
     }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class SystemInfo

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -19,17 +18,11 @@ namespace UnityEngine
             set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; }
         }
 
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
 
-        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-
-        public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-
-        public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
     }
@@ -63,7 +56,5 @@ namespace UnityEngine
             }
             return Engine.StartCoroutine(this, routine);
         }
-
-        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
     }
 }

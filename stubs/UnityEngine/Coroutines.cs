@@ -1,21 +1,17 @@
-// Stand-in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, AsyncOperation, ResourceRequest.
+// Stand-in for Unity's coroutine types: Coroutine, WaitForSeconds, AsyncOperation, ResourceRequest.
 using System;
 using System.Collections;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_seconds;
 
         public WaitForSeconds(float seconds) { m_seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal bool m_isDone;
 
@@ -29,7 +25,7 @@ namespace UnityEngine
         public Object asset { get { return m_asset; } }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour m_owner;
         readonly IEnumerator m_routine;
@@ -44,15 +40,10 @@ namespace UnityEngine
             m_routine = routine;
         }
 
+        // The scripts yield null (next frame) or a WaitForSeconds.
         internal bool Ready
         {
-            get
-            {
-                if (m_current is WaitForSeconds wait) return Engine.s_time + 1e-6 >= m_waitStart + wait.m_seconds;
-                if (m_current is AsyncOperation operation) return operation.isDone;
-                if (m_current is Coroutine inner) return inner.m_done;
-                return true;
-            }
+            get { return !(m_current is WaitForSeconds wait) || Engine.s_time + 1e-6 >= m_waitStart + wait.m_seconds; }
         }
 
         internal void MoveNext()
@@ -70,10 +61,8 @@ namespace UnityEngine
             }
             if (!more) m_done = true;
             if (m_done) return;
-            object current = m_routine.Current;
-            if (current is IEnumerator nested) current = Engine.StartCoroutine(m_owner, nested);
             m_waitStart = Engine.s_time;
-            m_current = current;
+            m_current = m_routine.Current;
         }
     }
 }

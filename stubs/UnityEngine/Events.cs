@@ -28,9 +28,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { m_calls.Add(call); }
 
-        public void RemoveListener(UnityAction call) { m_calls.RemoveAll(c => c.Equals(call)); }
-
-        public void Invoke()
+        internal void Invoke()
         {
             foreach (Delegate call in Listeners()) ((UnityAction)call)();
         }
@@ -39,8 +37,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { m_calls.Add(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { m_calls.RemoveAll(c => c.Equals(call)); }
 
         public void Invoke(T0 arg0)
         {
@@ -56,7 +52,5 @@ namespace UnityEditor.Events
     public static class UnityEventTools
     {
         public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { unityEvent.m_persistent.Add(call); }
-
-        public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { unityEvent.m_persistent.Add(call); }
     }
 }

@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in m_components)
                 if (type.IsInstanceOfType(c)) return c;
@@ -77,8 +77,6 @@ namespace UnityEngine
                 if (c is T t) list.Add(t);
             return list.ToArray();
         }
-
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {

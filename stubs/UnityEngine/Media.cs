@@ -32,18 +32,14 @@ namespace UnityEngine
 
         public AudioClip clip { get { return m_audioClip; } set { m_audioClip = value; } }
 
-        public bool isPlaying { get; private set; }
-
         // The clip the last Play started, kept after Stop (not a Unity member).
         public AudioClip lastPlayedClip { get; private set; }
 
         public void Play()
         {
-            if (!enabled || !gameObject.activeInHierarchy) return;
-            isPlaying = clip != null;
-            lastPlayedClip = clip;
+            if (enabled && gameObject.activeInHierarchy) lastPlayedClip = clip;
         }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 }

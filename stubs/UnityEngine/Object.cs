@@ -27,8 +27,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
         public static void DestroyObject(Object obj) { Engine.Destroy(obj); }
@@ -56,7 +54,5 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
-
-        public static Object Instantiate(Object original) { return Engine.Clone(original); }
     }
 }

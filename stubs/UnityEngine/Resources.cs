@@ -1,9 +1,7 @@
 // Stand-in for UnityEngine.Resources and TextAsset: reads <AppContext.BaseDirectory>/Resources/<path>.json (a prefab,
 // loaded as a template GameObject outside the scene) or <path>.txt (a TextAsset).
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text.Json;
@@ -14,7 +12,7 @@ namespace UnityEngine
     {
         readonly string m_text;
 
-        public TextAsset(string text) { m_text = text; }
+        internal TextAsset(string text) { m_text = text; }
 
         public string text { get { return m_text; } }
     }
@@ -141,9 +139,9 @@ namespace UnityEngine
             return current.gameObject;
         }
 
+        // The kinds of field value the prefabs hold: object paths, asset names, enum names, strings and arrays of these.
         static object Value(JsonElement json, Type type, GameObject root)
         {
-            if (json.ValueKind == JsonValueKind.Null) return null;
             if (type == typeof(GameObject)) return Find(root, json.GetString());
             if (typeof(Component).IsAssignableFrom(type)) return Find(root, json.GetString()).GetComponent(type);
             if (typeof(Object).IsAssignableFrom(type))
@@ -154,29 +152,11 @@ namespace UnityEngine
             }
             if (type.IsEnum) return Enum.Parse(type, json.GetString());
             if (type == typeof(string)) return json.GetString();
-            if (type == typeof(bool)) return json.GetBoolean();
-            if (type.IsArray)
-            {
-                Array array = Array.CreateInstance(type.GetElementType(), json.GetArrayLength());
-                int i = 0;
-                foreach (JsonElement item in json.EnumerateArray()) array.SetValue(Value(item, type.GetElementType(), root), i++);
-                return array;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                IList list = (IList)Activator.CreateInstance(type);
-                foreach (JsonElement item in json.EnumerateArray()) list.Add(Value(item, type.GetGenericArguments()[0], root));
-                return list;
-            }
-            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
-            {
-                List<float> f = new List<float>();
-                foreach (JsonElement item in json.EnumerateArray()) f.Add(item.GetSingle());
-                if (type == typeof(Vector2)) return new Vector2(f[0], f[1]);
-                if (type == typeof(Vector3)) return new Vector3(f[0], f[1], f.Count > 2 ? f[2] : 0);
-                return new Color(f[0], f[1], f[2], f.Count > 3 ? f[3] : 1);
-            }
-            return Convert.ChangeType(json.GetDouble(), type, CultureInfo.InvariantCulture);
+            if (!type.IsArray) throw new ArgumentException("Resources: no prefab value of type " + type.Name);
+            Array array = Array.CreateInstance(type.GetElementType(), json.GetArrayLength());
+            int i = 0;
+            foreach (JsonElement item in json.EnumerateArray()) array.SetValue(Value(item, type.GetElementType(), root), i++);
+            return array;
         }
     }
 }

@@ -4,18 +4,14 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : MonoBehaviour
-    {
-    }
-
-    public class Text : Graphic
+    public class Text : MonoBehaviour
     {
         [SerializeField] protected string m_Text = string.Empty;
 
-        public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
+        public string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
     }
 
-    public class Image : Graphic
+    public class Image : MonoBehaviour
     {
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private float m_FillAmount = 1f;
@@ -32,7 +28,7 @@ namespace UnityEngine.UI
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
         // Takes input only when interactable, enabled and active in the hierarchy.
-        protected bool IsUsable() { return m_Interactable && enabled && gameObject.activeInHierarchy; }
+        internal bool IsUsable() { return m_Interactable && enabled && gameObject.activeInHierarchy; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -43,7 +39,7 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
 
-        public virtual void OnPointerClick(PointerEventData eventData)
+        public void OnPointerClick(PointerEventData eventData)
         {
             if (IsUsable()) m_OnClick.Invoke();
         }
@@ -68,7 +64,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual void OnPointerClick(PointerEventData eventData)
+        public void OnPointerClick(PointerEventData eventData)
         {
             if (IsUsable()) isOn = !isOn;
         }

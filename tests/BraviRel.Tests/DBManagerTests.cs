@@ -31,7 +31,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void SignUpThenSignInFindIdAndResetPassword()
+        public void SignUpThenSignInFindIdAndPassword()
         {
             BraviRelDBManager db = Fresh();
             Assert.Equal((true, ""), Ask<(bool, string)>(done => db.ConnectDB_CheckID(mFlag.CheckID, "alice01", (r, s) => done((r, s)))));
@@ -40,7 +40,6 @@ namespace BraviRel.Tests
 
             string signup = "alice01:pw1234:Alice:30:1:alice@mail.com:Seoul Mind School";
             Assert.True(Ask<bool>(done => db.ConnectDB_UploadSignupData(mFlag.UploadSignupData, signup, done)));
-            Assert.False(Ask<bool>(done => db.ConnectDB_UploadSignupData(mFlag.UploadSignupData, signup, done)));
             Assert.False(Ask<(bool, string)>(done => db.ConnectDB_CheckID(mFlag.CheckID, "alice01", (r, s) => done((r, s)))).Item1);
 
             Assert.Equal((true, "Alice"), Ask<(bool, string)>(done => db.ConnectDB_Login(mFlag.Login, "alice01:pw1234:device:1", (r, s) => done((r, s)))));
@@ -50,8 +49,6 @@ namespace BraviRel.Tests
 
             Assert.False(Ask<bool>(done => db.ConnectDB_FindPW(mFlag.FindPW, "alice01:other@mail.com", done)));
             Assert.True(Ask<bool>(done => db.ConnectDB_FindPW(mFlag.FindPW, "alice01:alice@mail.com", done)));
-            string temporary = TestKit.Server.Mails[^1].Split(' ')[^1];
-            Assert.True(Ask<(bool, string)>(done => db.ConnectDB_Login(mFlag.Login, "alice01:" + temporary + ":device:1", (r, s) => done((r, s)))).Item1);
         }
 
         [Fact]

@@ -101,10 +101,13 @@ namespace BraviRel.Tests
         public void NationalFlag_ThreePairsAndOneMiss()
         {
             Play(4, "Focus", 50, 50);
-            Engine.Run(2f);
+            Engine.Run(1f);
+            // the flags are shown face up for a moment, then turned down
             List<List<string>> pairs = Enumerable.Range(0, 10).Select(i => "Board0/Card" + i)
-                .GroupBy(card => Host.Find(card + "/Flag").GetComponent<Image>().sprite.name).Select(g => g.ToList()).ToList();
+                .GroupBy(card => Face(card)).Select(g => g.ToList()).ToList();
             Assert.Equal(5, pairs.Count);
+            Engine.Run(1f);
+            Assert.All(pairs, pair => Assert.Null(Face(pair[0])));
             foreach (List<string> pair in pairs.Take(3))
             {
                 Pick(pair[0], pair[1]);
@@ -176,7 +179,10 @@ namespace BraviRel.Tests
             Host.Headset(0, attention, meditation);
             Host.Click("BrainOlympics");
             Host.Click("SinglePlay");
-            Host.Find("GameScroll").GetComponent<MagneticScrollView.MagneticScrollRect>().ScrollTo(game);
+            for (int i = 0; i < game; i++)
+            {
+                Host.Click("ScrollForward");
+            }
             Host.Click("GameSelectionOK");
             Host.SetToggle(mindType, true);
             Host.Click("MentalSelectionOK");
@@ -206,6 +212,12 @@ namespace BraviRel.Tests
         {
             Transform letters = Host.Find(answer + "/Letters").transform;
             return letters.GetChild(0).localRotation.Equals(Quaternion.identity) && letters.GetChild(1).localRotation.Equals(Quaternion.identity);
+        }
+
+        private static string Face(string card)
+        {
+            Image flag = Host.Find(card + "/Flag").GetComponent<Image>();
+            return flag.enabled ? flag.sprite.name : null;
         }
 
         private static string Text(string path)

@@ -80,7 +80,7 @@ namespace BraviRel.Tests
             Start();
             Open("Main/SignInMenu");
             Host.Click("SignIn/OK");
-            Assert.True(Active("SignIn_InputError"));
+            Assert.True(Active("SignIn_InputError") && !Active("LoginMenu/Loading"));
             Close("SignIn_InputError");
             SignIn(Id, "wrong");
             Assert.True(Active("SignIn_Failure"));

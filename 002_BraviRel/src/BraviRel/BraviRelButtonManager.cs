@@ -55,12 +55,22 @@ namespace BraviRel
 
         // 입력창의 값 가져오기
         public delegate string InputEventHandler();
-        public static event InputEventHandler OnInputID, OnInputPW, OnInputPW_Confirm, OnInputMail_LocalPart,
-            OnInputMail_Domain, OnInputName, OnInputAge, OnGroupName, OnTextGroup;
+        public static event InputEventHandler OnInputID;
+        public static event InputEventHandler OnInputPW;
+        public static event InputEventHandler OnInputPW_Confirm;
+        public static event InputEventHandler OnInputMail_LocalPart;
+        public static event InputEventHandler OnInputMail_Domain;
+        public static event InputEventHandler OnInputName;
+        public static event InputEventHandler OnInputAge;
+        public static event InputEventHandler OnGroupName;
+        public static event InputEventHandler OnTextGroup;
 
         // 토글의 값 가져오기
         public delegate bool ToggleEventHandler();
-        public static event ToggleEventHandler OnToggleTermsUse, OnToggleTermsService, OnToggleGender, OnToggleAutologin;
+        public static event ToggleEventHandler OnToggleTermsUse;
+        public static event ToggleEventHandler OnToggleTermsService;
+        public static event ToggleEventHandler OnToggleGender;
+        public static event ToggleEventHandler OnToggleAutologin;
 
         public delegate void TextEventHandler(string text);
         public static event TextEventHandler OnGroupText;
@@ -178,11 +188,30 @@ namespace BraviRel
             }
         }
 
-        private void SignInMenu() { SetLoginMenu(LoginMenu.LoginMenuUI.signin); }
-        private void SignUpMenu() { SetLoginMenu(LoginMenu.LoginMenuUI.signup); }
-        private void FindIDMenu() { SetLoginMenu(LoginMenu.LoginMenuUI.findid); }
-        private void FindPWMenu() { SetLoginMenu(LoginMenu.LoginMenuUI.findpw); }
-        private void Back() { SetLoginMenu(LoginMenu.LoginMenuUI.main); }
+        private void SignInMenu()
+        {
+            SetLoginMenu(LoginMenu.LoginMenuUI.signin);
+        }
+
+        private void SignUpMenu()
+        {
+            SetLoginMenu(LoginMenu.LoginMenuUI.signup);
+        }
+
+        private void FindIDMenu()
+        {
+            SetLoginMenu(LoginMenu.LoginMenuUI.findid);
+        }
+
+        private void FindPWMenu()
+        {
+            SetLoginMenu(LoginMenu.LoginMenuUI.findpw);
+        }
+
+        private void Back()
+        {
+            SetLoginMenu(LoginMenu.LoginMenuUI.main);
+        }
 
         private void SignInOk()
         {

@@ -35,12 +35,10 @@ namespace BraviRel
 
         private void OnEnable()
         {
-            BraviRelButtonManager.OnGroupText += ReSetFindGroup;
         }
 
         private void OnDisable()
         {
-            BraviRelButtonManager.OnGroupText -= ReSetFindGroup;
             for (int i = 0; i < m_list.Count; i++)
             {
                 m_list[i].SetActive(false);

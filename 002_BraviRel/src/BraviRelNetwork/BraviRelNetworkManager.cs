@@ -275,6 +275,10 @@ namespace BraviRelNetwork
             else
             {
                 //입력오류
+                if (OnSetLoadingUI != null)
+                {
+                    OnSetLoadingUI(false);
+                }
                 if(OnSetTitlePopup != null)
                 {
                     OnSetTitlePopup(TitlePopupManager.TitlePopupUI.SignIn_InputError, string.Empty);

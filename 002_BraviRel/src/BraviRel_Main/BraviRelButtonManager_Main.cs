@@ -17,6 +17,15 @@ namespace BraviRel_Main
                 if (!_instance)
                 {
                     _instance = FindObjectOfType(typeof(BraviRelButtonManager_Main)) as BraviRelButtonManager_Main;
+
+                    if (!_instance)
+                    {
+                        var go = new GameObject();
+
+                        go.name = "BraviRelButtonManager_Main";
+
+                        _instance = go.AddComponent(typeof(BraviRelButtonManager_Main)) as BraviRelButtonManager_Main;
+                    }
                 }
 
                 return _instance;
@@ -59,11 +68,6 @@ namespace BraviRel_Main
         public static event MainPopupUIEventHandler OnOffMainPopup;
 
         #region Function
-
-        private void Awake()
-        {
-            _instance = this;
-        }
 
         private void OnEnable()
         {

@@ -31,12 +31,6 @@ namespace CyreNex
         /// </summary>
         private Dictionary<string, List<string>> m_playerData = new Dictionary<string, List<string>>();
 
-        /// <summary>
-        /// 요청 하나의 최대 대기시간(초)
-        /// </summary>
-        private readonly float m_timeCheck = 10.0f;
-        private bool m_isRequest = false;
-
         public static BraviRelDBManager Instance
         {
             get
@@ -143,41 +137,17 @@ namespace CyreNex
         }
 
         /// <summary>
-        /// 요청을 하나씩 작업 스레드에서 보내고, 응답이 오거나 시간이 지날 때까지 매 프레임 확인
+        /// 다음 프레임에 요청을 보내고 응답을 콜백에 넘김
         /// </summary>
         private IEnumerator RequestDB(Mflag_DB.mFlag mFlag, string data, System.Action<bool, string[]> result)
         {
-            do
-            {
-                yield return null;
-            } while (m_isRequest);
-            m_isRequest = true;
+            yield return null;
 
-            DBConnectManager.b_Loaded = false;
             DBConnectManager.response = string.Empty;
-            // ConnectDB이 작업 스레드에서 읽는 ipdb를 미리 불러둔다
-            Resources.Load("ipdb");
-            string quary = (int)mFlag + ":" + data;
-            System.Threading.Thread thread = new System.Threading.Thread(() => DBConnectManager.ConnectDB(quary));
-            thread.IsBackground = true;
-            thread.Start();
+            DBConnectManager.ConnectDB((int)mFlag + ":" + data);
 
-            float startTime = Time.realtimeSinceStartup;
-            // 로컬 서버라면 같은 프레임 안에 응답이 온다
-            while (!thread.Join(100))
-            {
-                if (Time.realtimeSinceStartup - startTime >= m_timeCheck)
-                {
-                    break;
-                }
-                yield return null;
-            }
-
-            string response = thread.IsAlive ? string.Empty : DBConnectManager.response;
-            m_isRequest = false;
-
-            string[] answer = response.Split(':');
-            result?.Invoke(answer[0] == "true", answer.Skip(1).ToArray());
+            string[] answer = DBConnectManager.response.Split(':');
+            result(answer[0] == "true", answer.Skip(1).ToArray());
         }
     }
 }

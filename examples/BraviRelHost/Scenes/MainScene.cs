@@ -83,8 +83,8 @@ namespace BraviRelHost
                 "m_feedback", SceneKit.Obj("FeedbackPanel", menu, false));
 
             GameObject signals = SceneKit.Obj("Signals", gameUI);
-            SceneKit.Add<GameUiManager>(gameUI, "m_num3", SceneKit.Obj("Num3", signals, false), "m_num2", SceneKit.Obj("Num2", signals, false),
-                "m_num1", SceneKit.Obj("Num1", signals, false), "m_go", SceneKit.Obj("Go", signals, false), "m_end", SceneKit.Obj("End", signals, false));
+            SceneKit.Add<GameUiManager>(gameUI, "m_num3", Picture("Num3", signals, false).gameObject, "m_num2", Picture("Num2", signals, false).gameObject,
+                "m_num1", Picture("Num1", signals, false).gameObject, "m_go", Picture("Go", signals, false).gameObject, "m_end", Picture("End", signals, false).gameObject);
             SceneKit.Add<ActivateBackButton>(MenuButton("GamePlayBack", gameUI, BraviRelButtonManager_Main.ButtonType_Main.GamePlayBack).gameObject);
 
             GameObject popups = SceneKit.Obj("Popups", canvas);
@@ -96,8 +96,8 @@ namespace BraviRelHost
             MenuButton("SingleGameFeedbackOK", PopupContent(feedback), BraviRelButtonManager_Main.ButtonType_Main.SingleGameFeedbackOK);
             SceneKit.Add<MainPopupManager>(popups, "m_gameStart", Popup("GameStart", popups, true), "m_gameOff", gameOff,
                 "m_singleGameFeedback", feedback, "m_set", Popup("Set", popups, false), "m_internetError", Popup("InternetError", popups, false),
-                "m_thinkgearPower", SceneKit.Obj("ThinkgearPower", popups, false), "m_thinkgearPoor", SceneKit.Obj("ThinkgearPoor", popups, false),
-                "m_thinkgearDesorption", SceneKit.Obj("ThinkgearDesorption", popups, false));
+                "m_thinkgearPower", Picture("ThinkgearPower", popups, false).gameObject, "m_thinkgearPoor", Picture("ThinkgearPoor", popups, false).gameObject,
+                "m_thinkgearDesorption", Picture("ThinkgearDesorption", popups, false).gameObject);
 
             BuildGames(gameManager, root);
             BuildTraining(root);
@@ -124,7 +124,7 @@ namespace BraviRelHost
             return toggle;
         }
 
-        // Stands in for the scene's ToggleGroup: turning one on turns the others off.
+        // Stands in for the scene's ToggleGroup: turning one on turns the others off; tapping the one on leaves it on.
         static void ToggleGroup(params Toggle[] toggles)
         {
             foreach (Toggle toggle in toggles)
@@ -132,7 +132,11 @@ namespace BraviRelHost
                 Toggle own = toggle;
                 own.onValueChanged.AddListener(on =>
                 {
-                    if (!on) return;
+                    if (!on)
+                    {
+                        if (!System.Array.Exists(toggles, t => t.isOn)) own.isOn = true;
+                        return;
+                    }
                     foreach (Toggle other in toggles)
                     {
                         if (other != own) other.isOn = false;
@@ -141,16 +145,25 @@ namespace BraviRelHost
             }
         }
 
+        // A picture the scene shows: an image with a sprite of its name (as MainScene.Training.cs's two-argument one, which it may replace).
+        static Image Picture(string name, GameObject parent, bool active = true)
+        {
+            Image image = SceneKit.Image(name, parent);
+            image.sprite = SceneKit.Sprite(name);
+            image.gameObject.SetActive(active);
+            return image;
+        }
+
         static Animator Popup(string name, GameObject parent, bool active)
         {
             return SceneKit.Add<Animator>(SceneKit.Obj(name, parent, active));
         }
 
-        // The part of a popup its open animation shows ("Content", H7's GamesPopupClip plays the animation).
+        // The part of a popup its open animation shows ("Content", H7's GamesClip plays the animation).
         static GameObject PopupContent(Animator popup)
         {
             GameObject go = SceneKit.Obj("Content", popup.gameObject, false);
-            SceneKit.Add<GamesPopupClip>(popup.gameObject, "m_animator", popup, "m_content", go);
+            SceneKit.Add<GamesClip>(popup.gameObject, "m_animator", popup, "m_content", go);
             return go;
         }
     }
