@@ -21,7 +21,7 @@ namespace MagneticScrollView
         public void ScrollBack() { ScrollTo(m_currentSelectedIndex - 1); }
 
         // Selects the element at index, kept inside the elements.
-        public void ScrollTo(int index)
+        private void ScrollTo(int index)
         {
             if (index > transform.childCount - 1) index = transform.childCount - 1;
             if (index < 0) index = 0;

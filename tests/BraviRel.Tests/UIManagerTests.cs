@@ -40,9 +40,9 @@ namespace BraviRel.Tests
                 Assert.Equal("에러", Host.Find("BraviRelUIManager/Popup/Title").GetComponent<Text>().text);
                 Assert.Equal("잠시 후 다시 시도해주세요.", Host.Find("BraviRelUIManager/Popup/Contents").GetComponent<Text>().text);
 
-                // The headset manager as 1.Main holds it, on an in-session screen.
-                manager.TrainingMenuActivationUI();
-                new GameObject("BraviRelThinkgearManager").AddComponent<BraviRelThinkgearManager>();
+                // 1.Main holds the headset manager; the brain monitor is an in-session screen.
+                TestKit.Start("1.Main");
+                Host.Click("BrainMonitor");
                 Engine.Step(2);
                 Assert.False(Active("Popup/ConnectionError"));
                 Host.Headset(50, 50, 50);

@@ -31,6 +31,12 @@ namespace com.calrano.zenrorix
 
         public static void Initialize() { }
 
+        // Asks the user to switch Bluetooth on; the stand-in's user agrees.
+        public static void StartBT() { s_btEnabled = s_btAvailable; }
+
+        // Opens the Bluetooth settings, where the user switches it on.
+        public static void SettingsBT() { StartBT(); }
+
         public static bool IsAvailableBT() { return s_btAvailable; }
 
         public static bool IsEnabledBT() { return s_btEnabled; }
