@@ -4,6 +4,7 @@ using CyreNex;
 using UnityEngine;
 using Xunit;
 using static CyreNex.Mflag_DB;
+using static BraviRel.Tests.TestKit;
 
 namespace BraviRel.Tests
 {
@@ -14,20 +15,6 @@ namespace BraviRel.Tests
             TestKit.Server.Reset();
             Engine.Reset();
             return BraviRelDBManager.Instance;
-        }
-
-        /// <summary>Sends one request and steps frames until its callback brings the answer.</summary>
-        static T Ask<T>(Action<Action<T>> send)
-        {
-            T answer = default;
-            bool done = false;
-            send(value => { answer = value; done = true; });
-            for (int i = 0; i < 600 && !done; i++)
-            {
-                Engine.Step();
-            }
-            Assert.True(done);
-            return answer;
         }
 
         [Fact]

@@ -4,22 +4,12 @@ using com.calrano.zenrorix;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BraviRel.Tests.TestKit;
 
 namespace BraviRel.Tests
 {
     public class DemoTests
     {
-        static bool Active(string name)
-        {
-            GameObject go = Host.Find(name);
-            return go != null && go.activeInHierarchy;
-        }
-
-        static string TextOf(string name)
-        {
-            return Host.Find(name).GetComponent<Text>().text;
-        }
-
         [Fact]
         public void D1_ChainConnectsHeadsetShowsLiveValuesAndSendsCommands()
         {

@@ -8,6 +8,7 @@ using com.calrano.thinkgeartest;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BraviRel.Tests.TestKit;
 
 namespace BraviRel.Tests
 {
@@ -26,8 +27,8 @@ namespace BraviRel.Tests
 
             Assert.Equal(Host.Find("RunningGame/Podium1").transform.position, Host.Find("RunningGame/Player").transform.position);
             // seconds 0-30 read 90, 31-60 read 30: (31 * 90 + 30 * 30) / 61 = 60
-            Assert.Equal("최고 점수 : 90", Text("Content/Best"));
-            Assert.Equal("평균 점수 : 60", Text("Content/Average"));
+            Assert.Equal("최고 점수 : 90", TextOf("Content/Best"));
+            Assert.Equal("평균 점수 : 60", TextOf("Content/Average"));
             Assert.Equal(3, Stars("Content"));
             List<double[]> points = Host.Find("Content/Graph").GetComponent<ChartAndGraph.GraphChart>().DataSource.Points["Player 1"];
             Assert.Equal(new[] { 61.0, 100 - 90, 100 - 30 }, new[] { points.Count, points[0][1], points[60][1] });
@@ -44,7 +45,7 @@ namespace BraviRel.Tests
             RunUntil("SingleGameFeedback/Content");
 
             Assert.Equal(Host.Find("SwimmingGame/Podium3").transform.position, Host.Find("SwimmingGame/Player").transform.position);
-            Assert.Equal("평균 점수 : 10", Text("Content/Average"));
+            Assert.Equal("평균 점수 : 10", TextOf("Content/Average"));
             Assert.Equal(1, Stars("Content"));
         }
 
@@ -55,7 +56,7 @@ namespace BraviRel.Tests
             RunUntil("SingleGameFeedback/Content");
 
             Assert.Equal(Host.Find("RowingGame/Podium1").transform.position, Host.Find("RowingGame/Player").transform.position);
-            Assert.Equal("최고 점수 : 90", Text("Content/Best"));
+            Assert.Equal("최고 점수 : 90", TextOf("Content/Best"));
             Assert.Equal(5, Stars("Content"));
         }
 
@@ -90,11 +91,11 @@ namespace BraviRel.Tests
             }
 
             Assert.True(miss > 0);
-            Assert.Equal(Math.Max(0, 4 * 10 - 5 - 5 * miss).ToString(), Text("ShootingEnd/TotalScore"));
-            Assert.Equal(new[] { "4", miss.ToString(), "1" }, new[] { Text("ShootingEnd/Good"), Text("ShootingEnd/Miss"), Text("ShootingEnd/Bad") });
+            Assert.Equal(Math.Max(0, 4 * 10 - 5 - 5 * miss).ToString(), TextOf("ShootingEnd/TotalScore"));
+            Assert.Equal(new[] { "4", miss.ToString(), "1" }, new[] { TextOf("ShootingEnd/Good"), TextOf("ShootingEnd/Miss"), TextOf("ShootingEnd/Bad") });
             Host.Click("ShootingEndOK");
             RunUntil("SingleGameFeedback/Content");
-            Assert.Equal("평균 점수 : 50", Text("Content/Average"));
+            Assert.Equal("평균 점수 : 50", TextOf("Content/Average"));
         }
 
         [Fact]
@@ -117,7 +118,7 @@ namespace BraviRel.Tests
 
             // 3 * 20 - 5
             Assert.Equal(new[] { "1번 째", "3", "1", "55" },
-                new[] { Text("NationalFlagEnd/Round"), Text("NationalFlagEnd/Success"), Text("NationalFlagEnd/Fail"), Text("NationalFlagEnd/TotalScore") });
+                new[] { TextOf("NationalFlagEnd/Round"), TextOf("NationalFlagEnd/Success"), TextOf("NationalFlagEnd/Fail"), TextOf("NationalFlagEnd/TotalScore") });
             Assert.Equal(3, Stars("NationalFlagEnd"));
             Host.Click("NationalFlagEndOK");
             RunUntil("SingleGameFeedback/Content");
@@ -139,7 +140,7 @@ namespace BraviRel.Tests
             RunUntil("WordEnd");
 
             // 10 - 5 + 10 + 10
-            Assert.Equal(new[] { "3", "1", "25" }, new[] { Text("WordEnd/Good"), Text("WordEnd/Miss"), Text("WordEnd/TotalScore") });
+            Assert.Equal(new[] { "3", "1", "25" }, new[] { TextOf("WordEnd/Good"), TextOf("WordEnd/Miss"), TextOf("WordEnd/TotalScore") });
             Assert.Equal(2, Stars("WordEnd"));
             Assert.Equal(4, GameManager.Instance.GetGameScore.GetWordGamePlayCount);
             Host.Click("WordEndOK");
@@ -218,11 +219,6 @@ namespace BraviRel.Tests
         {
             Image flag = Host.Find(card + "/Flag").GetComponent<Image>();
             return flag.enabled ? flag.sprite.name : null;
-        }
-
-        private static string Text(string path)
-        {
-            return Host.Find(path).GetComponent<Text>().text;
         }
 
         private static int Stars(string parent)

@@ -2,17 +2,12 @@ using BraviRel_Main;
 using BraviRelHost;
 using UnityEngine;
 using Xunit;
+using static BraviRel.Tests.TestKit;
 
 namespace BraviRel.Tests
 {
     public class MainMenuTests
     {
-        static bool Active(string name)
-        {
-            GameObject go = Host.Find(name);
-            return go != null && go.activeInHierarchy;
-        }
-
         static bool PopupOn(string name)
         {
             return Host.Find(name).GetComponent<Animator>().GetBool("AniOn");

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
 using BraviRelHost;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace BraviRel.Tests
 {
@@ -50,6 +52,33 @@ namespace BraviRel.Tests
         {
             Engine.Reset();
             Host.Start(scene);
+        }
+
+        public static bool Active(string name)
+        {
+            GameObject go = Host.Find(name);
+            return go != null && go.activeInHierarchy;
+        }
+
+        public static string TextOf(string name)
+        {
+            return Host.Find(name).GetComponent<Text>().text;
+        }
+
+        /// <summary>
+        /// Sends one request and steps frames until its callback brings the answer.
+        /// </summary>
+        public static T Ask<T>(Action<Action<T>> send)
+        {
+            T answer = default;
+            bool done = false;
+            send(value => { answer = value; done = true; });
+            for (int i = 0; i < 600 && !done; i++)
+            {
+                Engine.Step();
+            }
+            Assert.True(done);
+            return answer;
         }
     }
 }

@@ -6,23 +6,13 @@ using CyreNex;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BraviRel.Tests.TestKit;
 
 namespace BraviRel.Tests
 {
     public class TitleTests
     {
         const string Id = "tester01", Pw = "pass1234", Name = "홍길동", Local = "tester", Domain = "mail.test";
-
-        static bool Active(string name)
-        {
-            GameObject go = Host.Find(name);
-            return go != null && go.activeInHierarchy;
-        }
-
-        static string TextOf(string name)
-        {
-            return Host.Find(name).GetComponent<Text>().text;
-        }
 
         static bool Locked(string name)
         {

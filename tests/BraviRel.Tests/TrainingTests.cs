@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static CyreNex.Mflag_DB;
+using static BraviRel.Tests.TestKit;
 
 namespace BraviRel.Tests
 {
@@ -35,7 +36,7 @@ namespace BraviRel.Tests
         public void NewPlayer_ListMadeUploaded_FirstGameRecordUploaded_NextAtItsDifficulty()
         {
             Open(70);
-            Assert.Equal("1회차 1번째 게임부터 시작합니다.", Text("RecurrenceInformationText"));
+            Assert.Equal("1회차 1번째 게임부터 시작합니다.", TextOf("RecurrenceInformationText"));
             Assert.False(Host.Find("FeedbackCheckButton").activeSelf);
             (bool, string, string) playlist = Ask<(bool, string, string)>(done => BraviRelDBManager.Instance.ConnectDB_DownloadPlaylist(mFlag.DownloadPlaylist, User, (r, l, o) => done((r, l, o))));
             string[] slots = playlist.Item2.Split('/');
@@ -62,7 +63,7 @@ namespace BraviRel.Tests
             foreach ((int average, int difficulty) in new[] { (49, 0), (50, 1), (69, 1) })
             {
                 Open(50, "0100:00:0:focus:0:" + average + ":");
-                Assert.Equal("1회차 2번째 게임부터 시작합니다.", Text("RecurrenceInformationText"));
+                Assert.Equal("1회차 2번째 게임부터 시작합니다.", TextOf("RecurrenceInformationText"));
                 Host.Click("TrainingStartButton");
                 Assert.Equal((3, 0, difficulty), Playing());
             }
@@ -72,10 +73,10 @@ namespace BraviRel.Tests
         public void SecondSet_LastSlotOpensTheReport_TabsShowTheTwoSets()
         {
             Open(90, Set1.Concat(Set2).ToArray());
-            Assert.Equal("2회차 12번째 게임부터 시작합니다.", Text("RecurrenceInformationText"));
+            Assert.Equal("2회차 12번째 게임부터 시작합니다.", TextOf("RecurrenceInformationText"));
             Assert.True(Host.Find("FeedbackCheckButton").activeSelf);
             Host.Click("FeedbackCheckButton");
-            Assert.Equal("70", Text("FocusText")); // set 1: 60, 80
+            Assert.Equal("70", TextOf("FocusText")); // set 1: 60, 80
             Host.Click("FeedbackBack");
             Host.Click("Training");
             RunUntil("StartText");
@@ -86,8 +87,8 @@ namespace BraviRel.Tests
             RunUntil("FeedbackPanel");
 
             // set 2: focus 70, 90; meditation 66, 74; zen 30, 50; flag scores 70, 90 (mind 58, 66); shooting 50, 70 (60, 64); word 20, 40 (50, 56)
-            Assert.Equal("3.0/5", Text("FeedbackPage_all/Page01/AllText"));
-            Assert.Equal(new[] { "80", "70", "40", "80", "60", "30" }, new[] { "Focus", "Meditation", "Zen", "NationalFlagGameScore", "ShootingGameScore", "WordGameScore" }.Select(t => Text(t + "Text")));
+            Assert.Equal("3.0/5", TextOf("FeedbackPage_all/Page01/AllText"));
+            Assert.Equal(new[] { "80", "70", "40", "80", "60", "30" }, new[] { "Focus", "Meditation", "Zen", "NationalFlagGameScore", "ShootingGameScore", "WordGameScore" }.Select(t => TextOf(t + "Text")));
             Assert.Equal(0.8f, Host.Find("NationalFlagGameScoreBar").GetComponent<Image>().fillAmount, 3);
             Assert.Equal(8.0, Host.Find("RadarChart").GetComponent<RadarChart>().DataSource.Values[("Player 1", "작업기억력")], 3);
 
@@ -148,14 +149,9 @@ namespace BraviRel.Tests
             return Host.Find(parent + "/GraphChart").GetComponent<GraphChart>().DataSource.Points["Player 1"].Select(p => p[1]).ToArray();
         }
 
-        static string Text(string path)
-        {
-            return Host.Find(path).GetComponent<Text>().text;
-        }
-
         static string[] Texts(string parent, params string[] names)
         {
-            return names.Select(name => Text(parent + "/" + name)).ToArray();
+            return names.Select(name => TextOf(parent + "/" + name)).ToArray();
         }
 
         static void RunUntil(string shown)
@@ -167,17 +163,5 @@ namespace BraviRel.Tests
             Assert.True(Host.Find(shown).activeInHierarchy, shown);
         }
 
-        static T Ask<T>(Action<Action<T>> send)
-        {
-            T answer = default;
-            bool done = false;
-            send(value => { answer = value; done = true; });
-            for (int i = 0; i < 600 && !done; i++)
-            {
-                Engine.Step();
-            }
-            Assert.True(done);
-            return answer;
-        }
     }
 }

@@ -2,17 +2,12 @@ using BraviRelHost;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BraviRel.Tests.TestKit;
 
 namespace BraviRel.Tests
 {
     public class UIManagerTests
     {
-        static bool Active(string name)
-        {
-            GameObject go = Host.Find(name);
-            return go != null && go.activeInHierarchy;
-        }
-
         [Fact]
         public void T12_ScreensHistoryBackPopupAndHeadsetWarnings()
         {
