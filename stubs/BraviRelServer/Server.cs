@@ -114,9 +114,9 @@ namespace BraviRelServer
             switch (space < 0 ? string.Empty : request.Substring(0, space))
             {
                 case "LOGIN":
-                    return Bool(args.Length == 2 && m_accounts.TryGetValue(args[0], out Account login) && login.Pw == args[1]);
+                    return Bool(args.Length == 2 && SignedIn(args[0], args[1]) != null);
                 case "CHECKID":
-                    return Bool(args[0].Length > 0 && !m_accounts.ContainsKey(args[0]));
+                    return Bool(IsFree(args[0]));
                 case "CREATE":
                     return Bool(args.Length == 10 && Create(args[0], args[1], args[2], string.Empty));
             }
@@ -127,7 +127,7 @@ namespace BraviRelServer
             switch (colon < 0 ? request : request.Substring(0, colon))
             {
                 case "1001": // CheckID: id
-                    return Bool(f[0].Length > 0 && !m_accounts.ContainsKey(f[0]));
+                    return Bool(IsFree(f[0]));
                 case "1002": // EmailAuthentication: mail -> the code it mailed
                     if (!f[0].Contains('@') || m_accounts.Values.Any(a => a.Mail == f[0]))
                         return "false";
@@ -137,7 +137,8 @@ namespace BraviRelServer
                 case "1003": // UploadSignupData: id:pw:name:age:gender:mail:group
                     return Bool(f.Length == 7 && Create(f[0], f[1], f[2], f[5]));
                 case "1004": // Login: id:pw:deviceId:1 -> name
-                    return f.Length >= 2 && m_accounts.TryGetValue(f[0], out Account account) && account.Pw == f[1] ? "true:" + account.Name : "false";
+                    Account account = f.Length >= 2 ? SignedIn(f[0], f[1]) : null;
+                    return account == null ? "false" : "true:" + account.Name;
                 case "1005": // FindID: name:mail -> id
                     Account named = m_accounts.Values.FirstOrDefault(a => f.Length == 2 && a.Name == f[0] && a.Mail == f[1]);
                     return named == null ? "false" : "true:" + named.Id;
@@ -174,10 +175,20 @@ namespace BraviRelServer
 
         private bool Create(string id, string pw, string name, string mail)
         {
-            if (id.Length == 0 || pw.Length == 0 || name.Length == 0 || m_accounts.ContainsKey(id))
+            if (!IsFree(id) || pw.Length == 0 || name.Length == 0)
                 return false;
             m_accounts[id] = new Account { Id = id, Pw = pw, Name = name, Mail = mail };
             return true;
+        }
+
+        private bool IsFree(string id)
+        {
+            return id.Length > 0 && !m_accounts.ContainsKey(id);
+        }
+
+        private Account SignedIn(string id, string pw)
+        {
+            return m_accounts.TryGetValue(id, out Account account) && account.Pw == pw ? account : null;
         }
 
         private void Mail(string address, string text)
