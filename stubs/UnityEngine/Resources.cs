@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.Json;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -139,9 +140,17 @@ namespace UnityEngine
             return current.gameObject;
         }
 
-        // The kinds of field value the prefabs hold: object paths, asset names, enum names, strings and arrays of these.
+        // The kinds of field value the prefabs hold: object paths, asset names, enum names, strings, arrays of these
+        // and an Inspector OnClick that hides objects ({ "SetActive(false)": [paths] }).
         static object Value(JsonElement json, Type type, GameObject root)
         {
+            if (typeof(UnityEvent).IsAssignableFrom(type))
+            {
+                UnityEvent events = (UnityEvent)Activator.CreateInstance(type);
+                foreach (JsonElement path in json.GetProperty("SetActive(false)").EnumerateArray())
+                    events.m_persistent.Add(Delegate.CreateDelegate(typeof(UnityAction), Find(root, path.GetString()), typeof(Resources).GetMethod(nameof(Hide), BindingFlags.Static | BindingFlags.NonPublic)));
+                return events;
+            }
             if (type == typeof(GameObject)) return Find(root, json.GetString());
             if (typeof(Component).IsAssignableFrom(type)) return Find(root, json.GetString()).GetComponent(type);
             if (typeof(Object).IsAssignableFrom(type))
@@ -157,6 +166,11 @@ namespace UnityEngine
             int i = 0;
             foreach (JsonElement item in json.EnumerateArray()) array.SetValue(Value(item, type.GetElementType(), root), i++);
             return array;
+        }
+
+        static void Hide(GameObject go)
+        {
+            go.SetActive(false);
         }
     }
 }

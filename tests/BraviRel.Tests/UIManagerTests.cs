@@ -34,6 +34,12 @@ namespace BraviRel.Tests
                 Engine.Step();
                 Assert.Equal("에러", Host.Find("BraviRelUIManager/Popup/Title").GetComponent<Text>().text);
                 Assert.Equal("잠시 후 다시 시도해주세요.", Host.Find("BraviRelUIManager/Popup/Contents").GetComponent<Text>().text);
+                Host.Click("Popup/OK");
+                Assert.False(Active("BraviRelUIManager/Popup"));
+                manager.SetPopupMessage("회원가입 실패", "비밀번호가 일치하지 않습니다.");
+                manager.StartFailPopupWindow();
+                Assert.True(Active("BraviRelUIManager/Popup"));
+                Assert.Equal("비밀번호가 일치하지 않습니다.", TextOf("BraviRelUIManager/Popup/Contents"));
 
                 // 1.Main holds the headset manager; the brain monitor is an in-session screen.
                 TestKit.Start("1.Main");
