@@ -83,9 +83,9 @@ namespace BraviRelHost
             Engine.Run(seconds);
         }
 
-        public static void Headset(int poorSignal, int attention, int meditation)
+        public static void Headset(int poorSignal, int attention, int meditation, int raw = 0, string eeg = "0,0,0,0,0,0,0,0")
         {
-            com.calrano.thinkgeartest.ThinkgearPlugins.SetReading(poorSignal, attention, meditation);
+            com.calrano.thinkgeartest.ThinkgearPlugins.SetReading(poorSignal, attention, meditation, raw, eeg);
             Engine.Step();
         }
 
@@ -156,7 +156,11 @@ namespace BraviRelHost
                             Engine.Step();
                             break;
                         }
-                        Headset(int.Parse(values[1]), int.Parse(values[2]), int.Parse(values[3]));
+                        Headset(int.Parse(values[1]), int.Parse(values[2]), int.Parse(values[3]), values.Length > 4 ? int.Parse(values[4]) : 0, values.Length > 5 ? values[5] : "0,0,0,0,0,0,0,0");
+                        break;
+                    case "bluetooth":
+                        com.calrano.zenrorix.NativeClass.SetBluetooth(words[1] == "true", words[2] == "true");
+                        Engine.Step();
                         break;
                     case "network":
                         com.calrano.zenrorix.NativeClass.SetNetwork(words[1], words.Length < 3 || words[2] == "true");
@@ -164,7 +168,7 @@ namespace BraviRelHost
                         break;
                     case "show": output.Write(Show()); break;
                     case "quit": return false;
-                    default: output.WriteLine("commands: click <object>, type <object> <text>, toggle <object> on|off, wait <seconds>, headset <poorSignal> <attention> <meditation>, headset on|off, network <name> true|false, show, quit"); break;
+                    default: output.WriteLine("commands: click <object>, type <object> <text>, toggle <object> on|off, wait <seconds>, headset <poorSignal> <attention> <meditation> [raw] [delta,theta,lowAlpha,highAlpha,lowBeta,highBeta,lowGamma,middleGamma], headset on|off, bluetooth <available> <enabled>, network <name> true|false, show, quit"); break;
                 }
             }
             catch (Exception e)
