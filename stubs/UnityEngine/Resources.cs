@@ -148,7 +148,7 @@ namespace UnityEngine
             {
                 UnityEvent events = (UnityEvent)Activator.CreateInstance(type);
                 foreach (JsonElement path in json.GetProperty("SetActive(false)").EnumerateArray())
-                    events.m_persistent.Add(Delegate.CreateDelegate(typeof(UnityAction), Find(root, path.GetString()), typeof(Resources).GetMethod(nameof(Hide), BindingFlags.Static | BindingFlags.NonPublic)));
+                    events.m_persistent.Add((UnityAction)Find(root, path.GetString()).Hide);
                 return events;
             }
             if (type == typeof(GameObject)) return Find(root, json.GetString());
@@ -168,7 +168,7 @@ namespace UnityEngine
             return array;
         }
 
-        static void Hide(GameObject go)
+        static void Hide(this GameObject go)
         {
             go.SetActive(false);
         }
