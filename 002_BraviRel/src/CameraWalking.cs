@@ -70,6 +70,7 @@ public class CameraWalking : MonoBehaviour
         {
             if (m_isPodium)
             {
+                m_target = null;
                 transform.position = m_podium.position;
                 transform.eulerAngles = m_podium.eulerAngles;
             }

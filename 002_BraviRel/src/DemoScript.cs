@@ -84,8 +84,10 @@ public class DemoScript : MonoBehaviour
             }
             yield return m_wait;
         }
-        // This line runs without the null check used inside the loop.
-        m_bluetoothEnabledUI.SetActive(false);
+        if (m_bluetoothEnabledUI != null)
+        {
+            m_bluetoothEnabledUI.SetActive(false);
+        }
         // Once the loop has ended this passes true.
         fun(ZenroRixManager.Instance.GetBluetoothManager.GetCommand.IsEnabledBT());
     }

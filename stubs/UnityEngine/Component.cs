@@ -56,5 +56,10 @@ namespace UnityEngine
             }
             return Engine.StartCoroutine(this, routine);
         }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.m_done = true;
+        }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using CyreNex;
 using UnityEngine;
 using Xunit;
@@ -61,17 +64,26 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void RefusedConnectionAnswersFalse()
+        public void RefusedOrUnansweredConnectionAnswersFalse()
         {
             BraviRelDBManager db = Fresh();
             TestKit.Server.Stop();
+            TcpListener silent = null;
             try
             {
                 Assert.Equal((false, ""), Ask<(bool, string)>(done => db.ConnectDB_Login(mFlag.Login, "alice01:pw1234:device:1", (r, s) => done((r, s)))));
                 Assert.Null(Ask<List<string>>(done => db.ConnectDB_DownloadGroupData(mFlag.DownloadGroupData, string.Empty, (r, list) => done(r ? list : null))));
+
+                // a server that takes the connection and never answers
+                silent = new TcpListener(IPAddress.Loopback, Port);
+                silent.Start();
+                Task<(bool, string)> login = Task.Run(() => Ask<(bool, string)>(done => db.ConnectDB_Login(mFlag.Login, "alice01:pw1234:device:1", (r, s) => done((r, s)))));
+                Assert.True(login.Wait(30000));
+                Assert.Equal((false, ""), login.Result);
             }
             finally
             {
+                silent?.Stop();
                 TestKit.Server.Start();
             }
         }

@@ -82,6 +82,20 @@ namespace BraviRel.Tests
             Host.Click("SignUpCompleteButton");
             Host.Wait(0.2f);
             Assert.True(Active("SignUpUI"));
+
+            // the server goes away after the ID check: the account is not made
+            Host.Type("SignUpSemester", "x");
+            Host.Click("SignUpCompleteButton");
+            TestKit.Server.Stop();
+            try
+            {
+                Host.Wait(0.2f);
+            }
+            finally
+            {
+                TestKit.Server.Start();
+            }
+            Assert.True(Active("SignUpUI"));
             Host.Click("BackButton");
 
             Host.Type("LoginID", "demo01");

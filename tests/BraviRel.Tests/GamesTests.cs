@@ -53,7 +53,19 @@ namespace BraviRel.Tests
         public void Rowing_HighZenWins()
         {
             Play(2, "Zen", 100, 80);
-            RunUntil("SingleGameFeedback/Content");
+            int ends = 0;
+            RowingGameManager.RowingGameEventHandler end = () => ends++;
+            RowingGameManager.OnGameEnd += end;
+            try
+            {
+                RunUntil("SingleGameFeedback/Content");
+            }
+            finally
+            {
+                RowingGameManager.OnGameEnd -= end;
+            }
+
+            Assert.Equal(1, ends);
 
             Assert.Equal(Host.Find("RowingGame/Podium1").transform.position, Host.Find("RowingGame/Player").transform.position);
             Assert.Equal("최고 점수 : 90", TextOf("Content/Best"));

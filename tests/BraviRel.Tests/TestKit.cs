@@ -14,14 +14,18 @@ namespace BraviRel.Tests
     {
         private static BraviRelServer.Server m_server;
 
+        public static int Port
+        {
+            get { return int.Parse(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "ipdb.txt"))[2].Split('=')[1]); }
+        }
+
         public static BraviRelServer.Server Server
         {
             get
             {
                 if (m_server == null)
                 {
-                    string[] ipdb = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "ipdb.txt"));
-                    BraviRelServer.Server server = new BraviRelServer.Server(int.Parse(ipdb[2].Split('=')[1]));
+                    BraviRelServer.Server server = new BraviRelServer.Server(Port);
                     server.Start();
                     m_server = server;
                 }

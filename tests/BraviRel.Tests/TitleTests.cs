@@ -47,6 +47,15 @@ namespace BraviRel.Tests
             Host.Wait(0.6f);
         }
 
+        static void Offline(string button)
+        {
+            com.calrano.zenrorix.NativeClass.SetNetwork("NONE", false);
+            Host.Click(button);
+            Assert.True(Active("InternetError") && !Active("LoginMenu/Loading"));
+            Close("InternetError");
+            com.calrano.zenrorix.NativeClass.SetNetwork("WIFE", true);
+        }
+
         static void SignIn(string id, string pw)
         {
             Host.Type("SignIn/ID", id);
@@ -71,8 +80,10 @@ namespace BraviRel.Tests
             Open("Main/SignInMenu");
             Host.Click("SignIn/OK");
             Assert.True(Active("SignIn_InputError") && !Active("LoginMenu/Loading"));
-            Close("SignIn_InputError");
+            // a popup opened while the last one is still closing stays open
+            Host.Click("SignIn_InputError/OK");
             SignIn(Id, "wrong");
+            Host.Wait(0.5f);
             Assert.True(Active("SignIn_Failure"));
             Close("SignIn_Failure");
 
@@ -117,6 +128,7 @@ namespace BraviRel.Tests
             Assert.True(Locked("FindID/OK"));
             Host.Type("FindID/MailDomain", Domain);
             Assert.False(Locked("FindID/OK"));
+            Offline("FindID/OK");
             Host.Click("FindID/OK");
             Host.Wait(0.5f);
             Assert.True(Active("FindID_Failure"));
@@ -140,6 +152,7 @@ namespace BraviRel.Tests
             Host.Type("FindPW/ID", "nobody99");
             Host.Type("FindPW/MailLocal", Local);
             Host.Type("FindPW/MailDomain", Domain);
+            Offline("FindPW/OK");
             Host.Click("FindPW/OK");
             Host.Wait(0.5f);
             Assert.True(Active("FindPW_Failure"));

@@ -78,8 +78,7 @@ namespace BraviRel
                 }
             }
 
-            // Needs at least two averages to show a change; with none, the else branch indexes an
-            // empty list and throws.
+            // Needs at least two averages to show a change; with none, the page is left as it is.
             if (_list2.Count > 1)
             {
                 //마지막 2
@@ -147,7 +146,7 @@ namespace BraviRel
 
                 m_craphChart.DataSource.EndBatch();
             }
-            else
+            else if (_list2.Count > 0)
             {
                 m_partText.text = Math.Abs(_list2[0]).ToString("N0");
                 m_partImageUP.gameObject.SetActive(true);

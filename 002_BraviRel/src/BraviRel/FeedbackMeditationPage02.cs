@@ -78,8 +78,8 @@ namespace BraviRel
                 }
             }
 
-            // Two or more averages are needed to compute a change; an empty list makes the else
-            // branch throw on _list2[0].
+            // Two or more averages are needed to compute a change; with none, the page is left as
+            // it is.
             if (_list2.Count > 1)
             {
                 //마지막 2
@@ -143,7 +143,7 @@ namespace BraviRel
 
                 m_craphChart.DataSource.EndBatch();
             }
-            else
+            else if (_list2.Count > 0)
             {
                 m_partText.text = Math.Abs(_list2[0]).ToString("N0");
                 m_partImageUP.gameObject.SetActive(true);

@@ -76,7 +76,7 @@ namespace BraviRel
                 }
             }
 
-            // An empty average list reaches the else branch and throws on index 0.
+            // With no average, the page is left as it is.
             if (_list2.Count > 1)
             {
                 //마지막 2
@@ -141,7 +141,7 @@ namespace BraviRel
 
                 m_craphChart.DataSource.EndBatch();
             }
-            else
+            else if (_list2.Count > 0)
             {
                 m_partText.text = Math.Abs(_list2[0]).ToString("N0");
                 m_partImageUP.gameObject.SetActive(true);

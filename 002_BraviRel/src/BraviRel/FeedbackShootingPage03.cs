@@ -75,7 +75,7 @@ namespace BraviRel
                 }
             }
 
-            // Fewer than one average reaches the else branch, which throws on an empty list.
+            // With no average, the page is left as it is.
             if (_list2.Count > 1)
             {
                 //마지막 2
@@ -137,7 +137,7 @@ namespace BraviRel
 
                 m_craphChart.DataSource.EndBatch();
             }
-            else
+            else if (_list2.Count > 0)
             {
                 m_partText.text = Math.Abs(_list2[0]).ToString("N0");
                 m_partImageUP.gameObject.SetActive(true);

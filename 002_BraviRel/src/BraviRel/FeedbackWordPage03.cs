@@ -138,7 +138,7 @@ namespace BraviRel
 
                 m_craphChart.DataSource.EndBatch();
             }
-            else
+            else if (add.Count > 0)
             {
                 // With one average, its value is shown with the UP icon and the chart is left
                 // unchanged.

@@ -135,7 +135,7 @@ namespace BraviRel
 
                 m_craphChart.DataSource.EndBatch();
             }
-            else
+            else if (add.Count > 0)
             {
                 // A single average is shown as-is with the UP icon, and the chart keeps its
                 // previous points.

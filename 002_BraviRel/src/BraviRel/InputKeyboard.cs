@@ -90,9 +90,9 @@ namespace BraviRel
 
 			if (m_inputField == null) m_inputField = GetComponent<UnityEngine.UI.InputField> ();
 			m_inputField.text = string.Empty;
-			// Clears the value-changed listeners so the next OnEnable does not stack a second set;
-			// onEndEdit listeners are not removed here.
+			// Clears the listeners so the next OnEnable does not stack a second set.
 			m_inputField.onValueChanged.RemoveAllListeners ();
+			m_inputField.onEndEdit.RemoveAllListeners ();
 		}
 
 		string MyInputFieldText()

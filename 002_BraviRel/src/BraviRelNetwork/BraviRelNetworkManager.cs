@@ -155,6 +155,10 @@ namespace BraviRelNetwork
             else
             {
                 //인터넷이 끊겼습니다.
+                if (OnSetLoadingUI != null)
+                {
+                    OnSetLoadingUI(false);
+                }
                 if(OnSetTitlePopup != null)
                 {
                     OnSetTitlePopup(TitlePopupManager.TitlePopupUI.InternetError, name);
@@ -212,9 +216,13 @@ namespace BraviRelNetwork
             else
             {
                 //인터넷이 끊겼습니다.
+                if (OnSetLoadingUI != null)
+                {
+                    OnSetLoadingUI(false);
+                }
                 if (OnSetTitlePopup != null)
                 {
-                    OnSetTitlePopup(TitlePopupManager.TitlePopupUI.InternetError, name);
+                    OnSetTitlePopup(TitlePopupManager.TitlePopupUI.InternetError, id);
                 }
             }
         }

@@ -185,6 +185,7 @@ namespace BraviRel_Game
                 }
                 if (m_aniSpeed <= 0)
                 {
+                    m_aniSpeed = 0;
                     m_animator.SetBool("Start", false);
                 }
             }

@@ -123,12 +123,12 @@ namespace BraviRel_Game
                         m_runningGamePlayer[2].SetPodiumTransform = m_podium_1;
                         m_runningGamePlayer[1].SetPodiumTransform = m_podium_2;
                         m_runningGamePlayer[0].SetPodiumTransform = m_podium_3;
+                        if (OnGameEnd != null) // 게임 끝 이벤트
+                        {
+                            OnGameEnd();
+                        }
                     }
                     m_stadiumMoveSpeed = 0;
-                    if (OnGameEnd != null) // 게임 끝 이벤트
-                    {
-                        OnGameEnd();
-                    }
                   
                 }
             }

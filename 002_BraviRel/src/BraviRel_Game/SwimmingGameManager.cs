@@ -148,8 +148,7 @@ namespace BraviRel_Game
                 }
                 else
                 {
-                    // Podium assignment runs once per enable, but OnGameEnd fires on every frame
-                    // after stopping.
+                    // Podium assignment and OnGameEnd run once per enable.
                     if (m_isOne)
                     {
                         m_isOne = false;
@@ -165,11 +164,11 @@ namespace BraviRel_Game
                         m_swimmingGamePlayer[2].SetPodiumTransform = m_podium_1;
                         m_swimmingGamePlayer[1].SetPodiumTransform = m_podium_2;
                         m_swimmingGamePlayer[0].SetPodiumTransform = m_podium_3;
-                    }
 
-                    if (OnGameEnd != null)
-                    {
-                        OnGameEnd();
+                        if (OnGameEnd != null)
+                        {
+                            OnGameEnd();
+                        }
                     }
 
                     m_stadiumMoveSpeed = 0.0f;

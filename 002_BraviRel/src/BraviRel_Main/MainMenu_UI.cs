@@ -39,12 +39,12 @@ namespace BraviRel_Main
         {
             BraviRelButtonManager_Main.OnSetLoginMenuUI += SetLoginMenuUI;
 
-            // The training and feedback screens are not reset here, so they keep whatever state
-            // they had when the object was last disabled.
             m_main.SetActive(true);
             m_brainOlympicsMain.SetActive(false);
             m_gameSelection.SetActive(false);
             m_mentalSelection.SetActive(false);
+            m_trainingMode.SetActive(false);
+            m_feedback.SetActive(false);
         }
 
         private void OnDisable()

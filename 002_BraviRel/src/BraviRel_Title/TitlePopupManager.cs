@@ -73,6 +73,7 @@ namespace BraviRel_Title
         /// coroutine.
         /// </summary>
         private WaitForSeconds m_wait = new WaitForSeconds(0.5f);
+        private Coroutine m_titlePopupUIOff;
 
         public enum TitlePopupUI
         {
@@ -231,8 +232,8 @@ namespace BraviRel_Title
             }
 
             // This runs for every value, including default. All popups are deactivated 0.5 s
-            // later. A popup opened by SetTitlePopupUI within that window is also switched off.
-            StartCoroutine(RunTitlePopupUIOff());
+            // later, unless SetTitlePopupUI opens one within that window.
+            m_titlePopupUIOff = StartCoroutine(RunTitlePopupUIOff());
         }
 
         /// <summary>
@@ -288,6 +289,8 @@ namespace BraviRel_Title
         /// </summary>
         private void SetTitlePopupUI(TitlePopupUI titlePopupUI, string message)
         {
+            if (m_titlePopupUIOff != null)
+                StopCoroutine(m_titlePopupUIOff);
             // Every popup is hidden first, so at most one is active once the switch below runs.
             m_findIDSuccess.gameObject.SetActive(false);
             m_findIDFailure.gameObject.SetActive(false);

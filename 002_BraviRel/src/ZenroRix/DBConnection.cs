@@ -159,7 +159,10 @@ namespace ZenroRix
                             DBConnectManager.b_Loaded = false;
                             DBConnectManager.response = string.Empty;
                             DBConnectManager.ConnectDB("CREATE " + inputList.ID + ";" + inputList.PW + ";" + inputList.Name + ";" + inputList.Age + ";" + inputList.Gender + ";" + inputList.Group1 + ";" + inputList.Group2 + ";" + inputList.Group3 + ";" + inputList.Number + ";" + inputList.Semester);
-                            membershipResult = (int)MembershipResult.Success;
+                            if (DBConnectManager.response == "true")
+                                membershipResult = (int)MembershipResult.Success;
+                            else
+                                membershipResult = DBConnectManager.b_Loaded ? (int)MembershipResult.DuplicateID : (int)MembershipResult.TimeOver;
                             break;
                         }
                         else
@@ -202,6 +205,7 @@ public static class DBConnectManager
     static System.Threading.ManualResetEvent connectDone;
     static System.Threading.ManualResetEvent sendDone;
     static System.Threading.ManualResetEvent receiveDone;
+    const int ReceiveTimeOut = 10000; // ms, as DBConnection's m_timeCheck
 
     public class StateObject
     {
@@ -271,7 +275,7 @@ public static class DBConnectManager
             sendDone.WaitOne();
 
             Receive(client);
-            receiveDone.WaitOne();
+            receiveDone.WaitOne(ReceiveTimeOut);
 
             client.Shutdown(System.Net.Sockets.SocketShutdown.Both);
             client.Close();
