@@ -53,7 +53,7 @@ namespace BraviRel.Tests
             Host.Click(button);
             Assert.True(Active("InternetError") && !Active("LoginMenu/Loading"));
             Close("InternetError");
-            com.calrano.zenrorix.NativeClass.SetNetwork("WIFE", true);
+            com.calrano.zenrorix.NativeClass.Reset();
         }
 
         static void SignIn(string id, string pw)
