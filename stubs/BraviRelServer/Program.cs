@@ -1,4 +1,4 @@
-// Starts the game server stand-in on 127.0.0.1 and the port in 002_BraviRel/Resources/ipdb.txt.
+// Starts the game server stand-in on 127.0.0.1 and the port in BraviRel/Resources/ipdb.txt.
 using System;
 using System.IO;
 using System.Linq;
@@ -13,7 +13,7 @@ namespace BraviRelServer
             int port = PortFromIpdb();
             if (port <= 0)
             {
-                Console.Error.WriteLine("no port: run inside the repository (002_BraviRel/Resources/ipdb.txt)");
+                Console.Error.WriteLine("no port: run inside the repository (BraviRel/Resources/ipdb.txt)");
                 return 1;
             }
             new Server(port).Start();
@@ -28,7 +28,7 @@ namespace BraviRelServer
             {
                 for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
                 {
-                    string path = Path.Combine(dir.FullName, "002_BraviRel", "Resources", "ipdb.txt");
+                    string path = Path.Combine(dir.FullName, "BraviRel", "Resources", "ipdb.txt");
                     if (File.Exists(path))
                     {
                         string line = File.ReadAllLines(path).FirstOrDefault(l => l.StartsWith("PORT="));
