@@ -93,7 +93,7 @@ namespace BraviRel
                 // 앞의 두 데이터를 그래프에 넣기
                 for (int i = 0; i < 2; i++)
                 {
-                    double x = (double)i;
+                    double x = i;
                     double y = data[i] * 1f;
                     m_craphChart.DataSource.AddPointToCategory(m_player, x, y);
                 }

@@ -54,7 +54,7 @@ namespace BraviRel
                 // key throws.
                 if (DataManagementManager.Instance.GetFeedbackPageManagerUserSet >= int.Parse(_key.Substring(0, 2)))
                 {
-                    if (int.Parse(CyreNex.BraviRelDBManager.Instance.GetPlayerData[_key][0]) == 4)
+                    if (int.Parse(CyreNex.BraviRelDBManager.Instance.GetPlayerData[_key][0]) == (int)BraviRel_Main.GameManager.GameCode.NationalFlagGame)
                     {
                         _list.Add(int.Parse(CyreNex.BraviRelDBManager.Instance.GetPlayerData[_key][3]));
                     }

@@ -92,24 +92,24 @@ namespace BraviRel
                 m_feedbackPage[i].SetActive(true);
             }
 
-            //불러오기 핵심 기능, 제일 우선 기능
+            //불러오기 핵심 기능
             List<string> playerData = new List<string>();
             int scoreByGame = 0;
-            List<string> playerNames = new List<string>();
+            List<string> recordKeys = new List<string>();
             int playerCode = 0;
             foreach (var item in BraviRelDBManager.Instance.GetPlayerData)
             {
-                playerNames.Add(item.Key);
+                recordKeys.Add(item.Key);
             }
-            for (int i = 0; i < playerNames.Count; i++)
+            for (int i = 0; i < recordKeys.Count; i++)
             {
                 // Every key must be at least four characters, with digits in positions 0 to 3. The
                 // first two digits are the player code. If several keys have 11 here, the last one
                 // wins.
-                int pn = int.Parse(playerNames[i].Substring(2, 2));
+                int pn = int.Parse(recordKeys[i].Substring(2, 2));
                 if (pn == 11)
                 {
-                    playerCode = int.Parse(playerNames[i].Substring(0, 2));
+                    playerCode = int.Parse(recordKeys[i].Substring(0, 2));
                 }
             }
             // A code of 0 means no key matched, so the page hides itself and publishes nothing.
@@ -147,7 +147,7 @@ namespace BraviRel
                 // no such check.
                 if (mental <= 2)
                 {
-                    if (playerData[i * 6 + (int)DataName.GameLength].ToString().Equals(MentalList.focus.ToString()))
+                    if (playerData[i * 6 + (int)DataName.Mental].Equals(MentalList.focus.ToString()))
                     {
                         count += int.Parse(playerData[i * 6 + (int)DataName.Average]);
                         m_focusData.Add(int.Parse(playerData[i * 6 + (int)DataName.Average]));
@@ -167,7 +167,7 @@ namespace BraviRel
             m_meditation.Clear();
             for (int i = 0; i < DataManagementManager.Instance.GetTotalGameKind; i++)
             {
-                if (playerData[(i * 6) + (int)DataName.GameLength].ToString().Equals(MentalList.meditation.ToString()))
+                if (playerData[(i * 6) + (int)DataName.Mental].Equals(MentalList.meditation.ToString()))
                 {
                     count += int.Parse(playerData[(i * 6) + (int)DataName.Average]);
                     m_meditation.Add(int.Parse(playerData[(i * 6) + (int)DataName.Average]));
@@ -184,7 +184,7 @@ namespace BraviRel
             m_zen.Clear();
             for (int i = 0; i < DataManagementManager.Instance.GetTotalGameKind; i++)
             {
-                if (playerData[(i * 6) + (int)DataName.GameLength].ToString().Equals(MentalList.zen.ToString()))
+                if (playerData[(i * 6) + (int)DataName.Mental].Equals(MentalList.zen.ToString()))
                 {
                     count += int.Parse(playerData[(i * 6) + (int)DataName.Average]);
                     m_zen.Add(int.Parse(playerData[(i * 6) + (int)DataName.Average]));
@@ -203,7 +203,7 @@ namespace BraviRel
             m_flagGame.Clear();
             for (int i = 0; i < DataManagementManager.Instance.GetTotalGameKind; i++)
             {
-                if (int.Parse(playerData[i * 6]).Equals(4))
+                if (int.Parse(playerData[i * 6]).Equals((int)BraviRel_Main.GameManager.GameCode.NationalFlagGame))
                 {
                     scoreByFlagGame += int.Parse(playerData[(i * 6) + (int)DataName.Score]);
                     countByFlagGame += int.Parse(playerData[(i * 6) + (int)DataName.Average]);
@@ -237,7 +237,7 @@ namespace BraviRel
             m_shootingGame.Clear();
             for (int i = 0; i < DataManagementManager.Instance.GetTotalGameKind; i++)
             {
-                if (int.Parse(playerData[i * 6]).Equals(3))
+                if (int.Parse(playerData[i * 6]).Equals((int)BraviRel_Main.GameManager.GameCode.ShootingGame))
                 {
                     scoreByShootingGame += int.Parse(playerData[(i * 6) + (int)DataName.Score]);
                     countByShootingGame += int.Parse(playerData[(i * 6) + (int)DataName.Average]);
@@ -267,9 +267,9 @@ namespace BraviRel
             int countByWordGame = 0;
             List<string> roundByWordGame = new List<string>();
             m_wordGame.Clear();
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < DataManagementManager.Instance.GetTotalGameKind; i++)
             {
-                if (int.Parse(playerData[i * 6]).Equals(5))
+                if (int.Parse(playerData[i * 6]).Equals((int)BraviRel_Main.GameManager.GameCode.WordGame))
                 {
                     scoreByWordGame += int.Parse(playerData[(i * 6) + (int)DataName.Score]);
                     countByWordGame += int.Parse(playerData[(i * 6) + (int)DataName.Average]);

@@ -53,7 +53,7 @@ namespace BraviRel
                 {
                     // Field 0 equal to 3 selects the records; fields 0 and 3 must be integer
                     // strings.
-                    if (int.Parse(CyreNex.BraviRelDBManager.Instance.GetPlayerData[_key][0]) == 3)
+                    if (int.Parse(CyreNex.BraviRelDBManager.Instance.GetPlayerData[_key][0]) == (int)BraviRel_Main.GameManager.GameCode.ShootingGame)
                     {
                         _list.Add(int.Parse(CyreNex.BraviRelDBManager.Instance.GetPlayerData[_key][3]));
                     }

@@ -48,7 +48,7 @@ namespace BraviRel
                 if (DataManagementManager.Instance.GetFeedbackPageManagerUserSet >= int.Parse(key.Substring(0, 2)))
                 {
                     // Records whose field 0 is 5 are kept, and field 3 supplies their score.
-                    if (int.Parse(BraviRelDBManager.Instance.GetPlayerData[key][0]) == 5)
+                    if (int.Parse(BraviRelDBManager.Instance.GetPlayerData[key][0]) == (int)BraviRel_Main.GameManager.GameCode.WordGame)
                     {
                         tempData.Add(int.Parse(BraviRelDBManager.Instance.GetPlayerData[key][3]));
                     }

@@ -48,7 +48,7 @@ namespace BraviRel
                 }
             });
             // The "all" tab starts selected with its image hidden, and the other tabs show theirs.
-            if((int)m_fButtonType == 0)
+            if(m_fButtonType == UpdateButtonType.all)
             {
                 m_image.enabled = false;
             }
