@@ -49,7 +49,7 @@ public class CameraWalking : MonoBehaviour
         m_isGamePlay = false;
     }
 
-    private void EndPodium(bool isBool)
+    private void EndPodium(bool active)
     {
         m_isPodium = false;
         m_isGamePlay = false;

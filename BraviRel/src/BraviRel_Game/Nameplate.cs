@@ -65,7 +65,7 @@ namespace BraviRel_Game
             m_nameObj.localEulerAngles = new Vector3(0, -180, 0);
         }
 
-        private void EndPodium(bool isBool)
+        private void EndPodium(bool active)
         {
             m_nameObj.localEulerAngles = m_canvasVet;
         }
@@ -94,8 +94,7 @@ namespace BraviRel_Game
             // camera tagged MainCamera.
             var direction = Camera.main.transform.position - m_nameObj.position;
             direction.Normalize();
-            var quaternion = Quaternion.LookRotation(direction);
-            m_nameObj.rotation = quaternion;
+            m_nameObj.rotation = Quaternion.LookRotation(direction);
         }
     }
 }

@@ -489,38 +489,38 @@ namespace BraviRel_Game
                 }
             }
 
-            int m_scores = 0;
+            int starCount = 0;
 
             // Stars by score: above 80 gives 5, above 60 gives 4, above 40 gives 3, above 20 gives
             // 2, otherwise 1; e.g. 75 gives 4 stars.
             if(m_nationalFlagGameScoresList[highestIndex].score > 80)
             {
-                m_scores = 5;
+                starCount = 5;
                 m_faceIcon.sprite = m_faceSprite[2];
             }
             else if (m_nationalFlagGameScoresList[highestIndex].score > 60)
             {
-                m_scores = 4;
+                starCount = 4;
                 m_faceIcon.sprite = m_faceSprite[2];
             }
             else if (m_nationalFlagGameScoresList[highestIndex].score > 40)
             {
-                m_scores = 3;
+                starCount = 3;
                 m_faceIcon.sprite = m_faceSprite[1];
             }
             else if (m_nationalFlagGameScoresList[highestIndex].score > 20)
             {
-                m_scores = 2;
+                starCount = 2;
                 m_faceIcon.sprite = m_faceSprite[1];
             }
             else
             {
-                m_scores = 1;
+                starCount = 1;
                 m_faceIcon.sprite = m_faceSprite[0];
             }
 
             // m_starRating needs at least five images, and m_ratingText four.
-            for(int i = 0; i < m_scores; i++)
+            for(int i = 0; i < starCount; i++)
             {
                 m_starRating[i].enabled = true;
             }

@@ -87,7 +87,7 @@ namespace BraviRel_Game
             transform.position = m_podium.transform.position; // 포지션 이동
             transform.eulerAngles = m_podium.transform.eulerAngles; // 회전 이동
         }
-        private void EndPodium(bool isBool)
+        private void EndPodium(bool active)
         {
             transform.position = m_runningPosition.transform.position;
             transform.eulerAngles = m_runningPosition.transform.eulerAngles;

@@ -339,10 +339,10 @@ namespace BraviRel_Game
             }
         }
 
-        private void OrderTarget(int targetNum)
+        private void OrderTarget(int directionNum)
         {
             // 방향에 따른 타겟 셋팅
-            if (targetNum <= 2)
+            if (directionNum <= 2)
             {
                 m_target.Add(Random.Range(3, 6));
             }

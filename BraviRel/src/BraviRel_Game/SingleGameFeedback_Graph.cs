@@ -137,9 +137,9 @@ namespace BraviRel_Game
 
                 for (int i = 0; i < m_singleGameFeedbackManager.GetGraphList.Count; i++)
                 {
-                    double x = (i * 1.0);
+                    double x = i;
                     // Readings are plotted inverted, so a reading of 80 appears at height 20.
-                    double y = ((100 - m_singleGameFeedbackManager.GetGraphList[index]) * 1.0);
+                    double y = 100 - m_singleGameFeedbackManager.GetGraphList[index];
                     index++;
                     m_graph.DataSource.AddPointToCategory(m_player, x, y, -1);
                 }

@@ -120,7 +120,7 @@ namespace BraviRel_Game
         /// <summary>
         /// The argument is ignored. Any main-UI activation returns the racer to its running spot.
         /// </summary>
-        private void EndPodium(bool isBool)
+        private void EndPodium(bool active)
         {
             transform.position = m_runningPosition.transform.position;
             transform.eulerAngles = m_runningPosition.transform.eulerAngles;

@@ -463,10 +463,10 @@ namespace BraviRel_Game
             m_wordGameCanvas.SetActive(true);
             m_step1.SetActive(true);
 
-            m_problemText.text = m_problem[num].ToString();
-            m_problemText_STEP2.text = m_problem[num].ToString();
-            m_exampleText1.text = m_example[num].ToString();
-            m_exampleText2.text = m_example[num].ToString();
+            m_problemText.text = m_problem[num];
+            m_problemText_STEP2.text = m_problem[num];
+            m_exampleText1.text = m_example[num];
+            m_exampleText2.text = m_example[num];
 
             // Makes a random mix of X and Y half-turns with a Z quarter-turn, redrawn until it is
             // not the identity, so the distractor text is always visibly turned.
@@ -510,7 +510,7 @@ namespace BraviRel_Game
 
                 // Each button's first child must have at least as many Text children as the word
                 // has letters.
-                for (int j = 0; j < m_problem[num].ToString().Length; j++)
+                for (int j = 0; j < m_problem[num].Length; j++)
                 {
                     m_problemButton[i].transform.GetChild(0).GetChild(j).GetComponent<Text>().text = m_problem[num].Substring(j, 1);
 
