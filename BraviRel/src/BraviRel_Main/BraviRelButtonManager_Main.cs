@@ -58,7 +58,7 @@ namespace BraviRel_Main
         public static event CodeEventHandler OnGetDifficultyCode;
 
         public delegate void MainMenuUIEventHandler(MainMenu_UI.MainMenuUI_Name mainMenuUI);
-        public static event MainMenuUIEventHandler OnSetLoginMenuUI;
+        public static event MainMenuUIEventHandler OnSetMainMenuUI;
 
         public delegate void UiEventHandler(System.Action action);
         public static event UiEventHandler OnStartUiAnimation;
@@ -107,8 +107,8 @@ namespace BraviRel_Main
 
         private void SetMainMenuUI(MainMenu_UI.MainMenuUI_Name mainMenuUI)
         {
-            if (OnSetLoginMenuUI != null)
-                OnSetLoginMenuUI(mainMenuUI);
+            if (OnSetMainMenuUI != null)
+                OnSetMainMenuUI(mainMenuUI);
         }
 
         private void SetMainPopup(MainPopupManager.MainPopupUI mainPopupUI)

@@ -202,11 +202,11 @@ namespace BraviRel_Main
 
         private void SetMindData(MindData.MindDataType mindData)
         {
-            if (DataManagementManager.Instance.GetSingleGameData.GetMentalCode == 0)   //주의력
+            if (DataManagementManager.Instance.GetSingleGameData.GetMentalCode == (int)SingleGameData.MentalCode.focus)   //주의력
             {
                 m_mindData = mindData.Get_Attention();
             }
-            else if (DataManagementManager.Instance.GetSingleGameData.GetMentalCode == 1)      //이완
+            else if (DataManagementManager.Instance.GetSingleGameData.GetMentalCode == (int)SingleGameData.MentalCode.meditation)      //이완
             {
                 m_mindData = mindData.Get_Meditation();
             }

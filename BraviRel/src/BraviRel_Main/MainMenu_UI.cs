@@ -21,7 +21,7 @@ namespace BraviRel_Main
         private GameObject m_feedback;
 
         /// <summary>
-        /// These values are used only by the switch in SetLoginMenuUI. Adding a screen needs a new
+        /// These values are used only by the switch in SetMainMenuUI. Adding a screen needs a new
         /// serialized field, a line that hides it, and a case here.
         /// </summary>
         public enum MainMenuUI_Name
@@ -37,7 +37,7 @@ namespace BraviRel_Main
         #region Fuction
         private void OnEnable()
         {
-            BraviRelButtonManager_Main.OnSetLoginMenuUI += SetLoginMenuUI;
+            BraviRelButtonManager_Main.OnSetMainMenuUI += SetMainMenuUI;
 
             m_main.SetActive(true);
             m_brainOlympicsMain.SetActive(false);
@@ -49,7 +49,7 @@ namespace BraviRel_Main
 
         private void OnDisable()
         {
-            BraviRelButtonManager_Main.OnSetLoginMenuUI -= SetLoginMenuUI;
+            BraviRelButtonManager_Main.OnSetMainMenuUI -= SetMainMenuUI;
 
             // Resets to the main screen on disable as well, so the menu opens on main next time
             // even before OnEnable runs.
@@ -65,8 +65,8 @@ namespace BraviRel_Main
 
         }
 
-        // 로그인 화면 UI 만들기
-        private void SetLoginMenuUI(MainMenuUI_Name loginMenuUI)
+        // 메인 화면 UI 만들기
+        private void SetMainMenuUI(MainMenuUI_Name mainMenuUI)
         {
             // ui종류 끄기
             m_main.SetActive(false);
@@ -78,7 +78,7 @@ namespace BraviRel_Main
             m_trainingMode.SetActive(false);
             m_feedback.SetActive(false);
 
-            switch (loginMenuUI)
+            switch (mainMenuUI)
             {
                 case MainMenuUI_Name.main:
                     m_main.SetActive(true);

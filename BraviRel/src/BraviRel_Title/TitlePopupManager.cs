@@ -418,7 +418,7 @@ namespace BraviRel_Title
                     // The text is set before activation here, unlike the two cases above. The
                     // order does not matter, because the Text reference was already found with
                     // inactive children included.
-                    m_contentsText.text = message.ToString() + "로 인증 메일을 보내겠습니까?";
+                    m_contentsText.text = message + "로 인증 메일을 보내겠습니까?";
                     m_checkMailSuccess.gameObject.SetActive(true);
                     m_checkMailSuccess.SetBool(m_AniOn, true);
                     break;
