@@ -46,6 +46,6 @@ public class DemoBluetoothText : MonoBehaviour
 
     private void ShowText(bool isResult)
     {
-        GetComponent<Text>().text = GetComponent<Text>().text.ToString() + isResult.ToString();
+        GetComponent<Text>().text = GetComponent<Text>().text + isResult.ToString();
     }
 }

@@ -9,10 +9,10 @@ using static SendDataDemo;
 public class SendDataButton : MonoBehaviour
 {
     public ColorButton colorButton = new ColorButton();
-    private readonly string string01 = "AT+SD";
-    private readonly string string02 = "AT+ED";
-    private readonly string string03 = "AT+TD";
-    private readonly string string04 = "AT+ST";
+    private readonly string m_redCommand = "AT+SD";
+    private readonly string m_greenCommand = "AT+ED";
+    private readonly string m_blueCommand = "AT+TD";
+    private readonly string m_whiteCommand = "AT+ST";
     
     private void OnEnable()
     {
@@ -25,32 +25,32 @@ public class SendDataButton : MonoBehaviour
 
             // The command is chosen once at enable time; later changes to colorButton do not
             // change the string sent.
-            switch ((int)colorButton)
+            switch (colorButton)
             {
-                case (int)ColorButton.Red:
-                    stringSet = string01;
+                case ColorButton.Red:
+                    stringSet = m_redCommand;
                     break;
-                case (int)ColorButton.Green:
-                    stringSet = string02;
+                case ColorButton.Green:
+                    stringSet = m_greenCommand;
                     break;
-                case (int)ColorButton.Blue:
-                    stringSet = string03;
+                case ColorButton.Blue:
+                    stringSet = m_blueCommand;
                     break;
-                case (int)ColorButton.White:
-                    stringSet = string04;
+                case ColorButton.White:
+                    stringSet = m_whiteCommand;
                     break;
             }
 
             GetComponent<Button>().onClick.AddListener(() =>
             {
                 // Red clears the saved data before sending its command.
-                if ((int)colorButton == (int)ColorButton.Red)
+                if (colorButton == ColorButton.Red)
                 {
                     // 처음 빨강버튼 누르고, 앱을 껐다가 다시 켜면 쉐어드에 저장된 값이 남아있으므로 초기화시키기 위해 Red버튼 누를시에 Clear
                     ZenroRixManager.Instance.GetThinkgearManager.GetCommand.DeleteSavadata();
                 }
 
-                ZenroRixManager.Instance.GetThinkgearManager.GetCommand.SendData(stringSet.ToString());
+                ZenroRixManager.Instance.GetThinkgearManager.GetCommand.SendData(stringSet);
             });
         }
     }

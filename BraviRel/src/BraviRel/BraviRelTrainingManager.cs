@@ -370,7 +370,7 @@ namespace BraviRel
         {
             // Each entry is split into a two-digit game code and a two-digit mental code. An entry
             // shorter than four characters would make Substring throw.
-            string[] separator = game.Split('/');
+            string[] entries = game.Split('/');
 
             if (m_isLastOrder == true)
             {
@@ -395,10 +395,10 @@ namespace BraviRel
             m_game.Clear();
             m_mental.Clear();
 
-            for (int i = 0; i < separator.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                m_game.Add(separator[i].Substring(0, 2));
-                m_mental.Add(separator[i].Substring(2, 2));
+                m_game.Add(entries[i].Substring(0, 2));
+                m_mental.Add(entries[i].Substring(2, 2));
 
             }
 
@@ -414,7 +414,7 @@ namespace BraviRel
             BraviRelDBManager.Instance.ConnectDB_DownloadPlayerData(DataManagementManager.Instance.GetUserID, order, recurrenceInformationBuilder.ToString(), DataCallBack);
         }
 
-        private void DataCallBack(bool isBool, string contentsData)
+        private void DataCallBack(bool req, string contentsData)
         {
             if (OnSetTrainingGame != null)
             {
@@ -437,7 +437,7 @@ namespace BraviRel
 
             if (OnRecurrenceInformationText != null)
             {
-                OnRecurrenceInformationText(contentsData.ToString());
+                OnRecurrenceInformationText(contentsData);
             }
 
             // This flag is only set after the player data has arrived. GetConfirmDownload uses it
@@ -454,7 +454,7 @@ namespace BraviRel
             int gameCode = int.Parse(m_game[m_order]);
             int mentalCode = int.Parse(m_mental[m_order]);
 
-            int difficulty = 0;
+            int difficulty = (int)SingleGameData.DifficultyCode.easy;
 
             Debug.Log("================");
 
@@ -467,15 +467,15 @@ namespace BraviRel
 
                 if (int.Parse(BraviRelDBManager.Instance.GetPlayerData[findGameKey][4]) >= 70)
                 {
-                    difficulty = 2;
+                    difficulty = (int)SingleGameData.DifficultyCode.hard;
                 }
                 else if(int.Parse(BraviRelDBManager.Instance.GetPlayerData[findGameKey][4]) >= 50)
                 {
-                    difficulty = 1;
+                    difficulty = (int)SingleGameData.DifficultyCode.normal;
                 }
                 else
                 {
-                    difficulty = 0;
+                    difficulty = (int)SingleGameData.DifficultyCode.easy;
                 }
             }
             Debug.Log("================");
@@ -514,15 +514,15 @@ namespace BraviRel
             // the colons.
             switch (DataManagementManager.Instance.GetSingleGameData.GetMentalCode)
             {
-                case 0:
+                case (int)BraviRel_Main.SingleGameData.MentalCode.focus:
                     sb.Append(BraviRel_Main.SingleGameData.MentalCode.focus.ToString());
                     break;
 
-                case 1:
+                case (int)BraviRel_Main.SingleGameData.MentalCode.meditation:
                     sb.Append(BraviRel_Main.SingleGameData.MentalCode.meditation.ToString());
                     break;
 
-                case 2:
+                case (int)BraviRel_Main.SingleGameData.MentalCode.zen:
                     sb.Append(BraviRel_Main.SingleGameData.MentalCode.zen.ToString());
                     break;
             }
@@ -533,7 +533,7 @@ namespace BraviRel
             sb.Append(":");
 
             // Games 3, 4 and 5 add three counts joined by "!". Other games leave this field empty.
-            if (int.Parse(m_game[m_order]).Equals(3))
+            if (int.Parse(m_game[m_order]).Equals((int)GameManager.GameCode.ShootingGame))
             {
                 sb.Append(GameManager.Instance.GetGameScore.GetShootingGameGood);
                 sb.Append("!");
@@ -546,7 +546,7 @@ namespace BraviRel
                 Debug.Log("NOGO : " + GameManager.Instance.GetGameScore.GetShootingGameBad);
                 Debug.Log("MISS : " + GameManager.Instance.GetGameScore.GetShootingGameMiss);
             }
-            else if (int.Parse(m_game[m_order]).Equals(4))
+            else if (int.Parse(m_game[m_order]).Equals((int)GameManager.GameCode.NationalFlagGame))
             {
                 sb.Append(GameManager.Instance.GetGameScore.GetNationalFlagGameSuccessCount);
                 sb.Append("!");
@@ -559,7 +559,7 @@ namespace BraviRel
                 Debug.Log("MISS : " + GameManager.Instance.GetGameScore.GetNationalFlagGameScoresFailCount);
                 Debug.Log("총 플레이 수 : " + GameManager.Instance.GetGameScore.GetNationalFlagGamePlayCount);
             }
-            else if (int.Parse(m_game[m_order]).Equals(5))
+            else if (int.Parse(m_game[m_order]).Equals((int)GameManager.GameCode.WordGame))
             {
                 sb.Append(GameManager.Instance.GetGameScore.GetWordGameGood);
                 sb.Append("!");
@@ -606,15 +606,15 @@ namespace BraviRel
             playerDataBuilder.Append("_");
             switch (DataManagementManager.Instance.GetSingleGameData.GetMentalCode)
             {
-                case 0:
+                case (int)BraviRel_Main.SingleGameData.MentalCode.focus:
                     playerDataBuilder.Append(BraviRel_Main.SingleGameData.MentalCode.focus.ToString());
                     break;
 
-                case 1:
+                case (int)BraviRel_Main.SingleGameData.MentalCode.meditation:
                     playerDataBuilder.Append(BraviRel_Main.SingleGameData.MentalCode.meditation.ToString());
                     break;
 
-                case 2:
+                case (int)BraviRel_Main.SingleGameData.MentalCode.zen:
                     playerDataBuilder.Append(BraviRel_Main.SingleGameData.MentalCode.zen.ToString());
                     break;
             }
@@ -624,7 +624,7 @@ namespace BraviRel
             playerDataBuilder.Append(GameManager.Instance.GetGameScore.GetAverageMental);
             playerDataBuilder.Append("_");
 
-            if (int.Parse(m_game[m_order]).Equals(3))
+            if (int.Parse(m_game[m_order]).Equals((int)GameManager.GameCode.ShootingGame))
             {
                 playerDataBuilder.Append(GameManager.Instance.GetGameScore.GetShootingGameGood);
                 playerDataBuilder.Append("!");
@@ -637,7 +637,7 @@ namespace BraviRel
                 Debug.Log("NOGO : " + GameManager.Instance.GetGameScore.GetShootingGameBad);
                 Debug.Log("MISS : " + GameManager.Instance.GetGameScore.GetShootingGameMiss);
             }
-            else if (int.Parse(m_game[m_order]).Equals(4))
+            else if (int.Parse(m_game[m_order]).Equals((int)GameManager.GameCode.NationalFlagGame))
             {
                 playerDataBuilder.Append(GameManager.Instance.GetGameScore.GetNationalFlagGameSuccessCount);
                 playerDataBuilder.Append("!");
@@ -650,7 +650,7 @@ namespace BraviRel
                 Debug.Log("MISS : " + GameManager.Instance.GetGameScore.GetNationalFlagGameScoresFailCount);
                 Debug.Log("총 플레이 수 : " + GameManager.Instance.GetGameScore.GetNationalFlagGamePlayCount);
             }
-            else if (int.Parse(m_game[m_order]).Equals(5))
+            else if (int.Parse(m_game[m_order]).Equals((int)GameManager.GameCode.WordGame))
             {
                 playerDataBuilder.Append(GameManager.Instance.GetGameScore.GetWordGameGood);
                 playerDataBuilder.Append("!");

@@ -15,7 +15,7 @@ namespace BraviRel
         public enum OrderUI
         {
             /// <summary>
-            /// Unknown purpose from the shown code. Values start at 1.
+            /// Values start at 1.
             /// </summary>
             Remove      = 1,
             Previous    ,
@@ -234,7 +234,7 @@ namespace BraviRel
 
             // The asset at this path must be a GameObject prefab with a RectTransform, because the
             // layout lines below read that component.
-            GameObject tempGameObject = (GameObject)Instantiate(resourceRequest.asset as GameObject);
+            GameObject tempGameObject = Instantiate(resourceRequest.asset as GameObject);
 
             // The instance is named after its state because the pool looks screens up by that
             // name. All popups therefore share the name "Popup" and are told apart only by which

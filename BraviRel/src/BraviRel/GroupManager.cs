@@ -91,7 +91,7 @@ namespace BraviRel
 
             //DB에서 그룹 데이터 불러오기
             //CyreNex::ConnectDB_DownloadGroupData
-            BraviRelDBManager.Instance.ConnectDB_DownloadGroupData(Mflag_DB.mFlag.DownloadGroupData, string.Empty, new System.Action<bool, List<string>>(RequestDownloadGroupData));
+            BraviRelDBManager.Instance.ConnectDB_DownloadGroupData(Mflag_DB.mFlag.DownloadGroupData, string.Empty, RequestDownloadGroupData);
         }
         //Create DB Load Callback Function
         private void RequestDownloadGroupData(bool req, List<string> data)

@@ -61,8 +61,8 @@ namespace CyreNex
         /// </summary>
         public void SavaPlayerData(string data)
         {
-            string[] separator = data.Split('_');
-            m_playerData[separator[0]] = separator.Skip(1).ToList();
+            string[] fields = data.Split('_');
+            m_playerData[fields[0]] = fields.Skip(1).ToList();
         }
 
         public void ConnectDB_CheckID(Mflag_DB.mFlag mFlag, string data, System.Action<bool, string> result)

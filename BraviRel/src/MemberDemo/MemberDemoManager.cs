@@ -124,7 +124,7 @@ namespace MemberDemo
         private void SignUpResult(int result)
         {
             // A result of 0 means success; any other code is treated as failure and only logged.
-            if (result.Equals(0))
+            if (result.Equals((int)MembershipResult.Success))
             {
                 m_signUpUI.SetActive(false);
                 m_menuUI.SetActive(true);

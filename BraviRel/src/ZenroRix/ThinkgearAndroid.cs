@@ -69,32 +69,32 @@ namespace ZenroRix
         {
             string[] values = msg.Split(',');
 
-            MindData.EEGPOWER m_eegPower;
+            MindData.EEGPOWER eegPower;
 
             if (values.Length == 8)
             {
-                m_eegPower.DELTA = int.Parse(values[0]);
-                m_eegPower.THETA = int.Parse(values[1]);
-                m_eegPower.LOW_ALPHA = int.Parse(values[2]);
-                m_eegPower.HIGH_ALPHA = int.Parse(values[3]);
-                m_eegPower.LOW_BETA = int.Parse(values[4]);
-                m_eegPower.HIGH_BETA = int.Parse(values[5]);
-                m_eegPower.LOW_GAMMA = int.Parse(values[6]);
-                m_eegPower.MIDDLE_GAMMA = int.Parse(values[7]);
+                eegPower.DELTA = int.Parse(values[0]);
+                eegPower.THETA = int.Parse(values[1]);
+                eegPower.LOW_ALPHA = int.Parse(values[2]);
+                eegPower.HIGH_ALPHA = int.Parse(values[3]);
+                eegPower.LOW_BETA = int.Parse(values[4]);
+                eegPower.HIGH_BETA = int.Parse(values[5]);
+                eegPower.LOW_GAMMA = int.Parse(values[6]);
+                eegPower.MIDDLE_GAMMA = int.Parse(values[7]);
             }
             else
             {
-                m_eegPower.DELTA = 0;
-                m_eegPower.THETA = 0;
-                m_eegPower.LOW_ALPHA = 0;
-                m_eegPower.HIGH_ALPHA = 0;
-                m_eegPower.LOW_BETA = 0;
-                m_eegPower.HIGH_BETA = 0;
-                m_eegPower.LOW_GAMMA = 0;
-                m_eegPower.MIDDLE_GAMMA = 0;
+                eegPower.DELTA = 0;
+                eegPower.THETA = 0;
+                eegPower.LOW_ALPHA = 0;
+                eegPower.HIGH_ALPHA = 0;
+                eegPower.LOW_BETA = 0;
+                eegPower.HIGH_BETA = 0;
+                eegPower.LOW_GAMMA = 0;
+                eegPower.MIDDLE_GAMMA = 0;
             }
 
-            return m_eegPower;
+            return eegPower;
         }
     }
 }
