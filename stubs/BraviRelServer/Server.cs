@@ -123,51 +123,51 @@ namespace BraviRelServer
 
             // BraviRelDBManager (CyreNex): "mFlag:field:field..."; answers "true[:value...]" or "false"
             int colon = request.IndexOf(':');
-            string[] f = colon < 0 ? new string[] { string.Empty } : request.Substring(colon + 1).Split(':');
+            string[] fields = colon < 0 ? new string[] { string.Empty } : request.Substring(colon + 1).Split(':');
             switch (colon < 0 ? request : request.Substring(0, colon))
             {
                 case "1001": // CheckID: id
-                    return Bool(IsFree(f[0]));
+                    return Bool(IsFree(fields[0]));
                 case "1002": // EmailAuthentication: mail -> the code it mailed
-                    if (!f[0].Contains('@') || m_accounts.Values.Any(a => a.Mail == f[0]))
+                    if (!fields[0].Contains('@') || m_accounts.Values.Any(a => a.Mail == fields[0]))
                         return "false";
                     string code = m_random.Next(0, 1000000).ToString("000000");
-                    Mail(f[0], "BraviRel 인증번호 " + code);
+                    Mail(fields[0], "BraviRel 인증번호 " + code);
                     return "true:" + code;
                 case "1003": // UploadSignupData: id:pw:name:age:gender:mail:group
-                    return Bool(f.Length == 7 && Create(f[0], f[1], f[2], f[5]));
+                    return Bool(fields.Length == 7 && Create(fields[0], fields[1], fields[2], fields[5]));
                 case "1004": // Login: id:pw:deviceId:1 -> name
-                    Account account = f.Length >= 2 ? SignedIn(f[0], f[1]) : null;
+                    Account account = fields.Length >= 2 ? SignedIn(fields[0], fields[1]) : null;
                     return account == null ? "false" : "true:" + account.Name;
                 case "1005": // FindID: name:mail -> id
-                    Account named = m_accounts.Values.FirstOrDefault(a => f.Length == 2 && a.Name == f[0] && a.Mail == f[1]);
+                    Account named = m_accounts.Values.FirstOrDefault(a => fields.Length == 2 && a.Name == fields[0] && a.Mail == fields[1]);
                     return named == null ? "false" : "true:" + named.Id;
                 case "1006": // FindPW: id:mail -> mails a temporary password
-                    if (f.Length != 2 || !m_accounts.TryGetValue(f[0], out Account lost) || lost.Mail != f[1])
+                    if (fields.Length != 2 || !m_accounts.TryGetValue(fields[0], out Account lost) || lost.Mail != fields[1])
                         return "false";
                     lost.Pw = m_random.Next(0, 100000000).ToString("00000000");
                     Mail(lost.Mail, "BraviRel 임시 비밀번호 " + lost.Pw);
                     return "true";
                 case "1007": // UploadPlaylist: user:GGMM/GGMM/...
-                    if (f.Length != 2 || f[0].Length == 0)
+                    if (fields.Length != 2 || fields[0].Length == 0)
                         return "false";
-                    m_playlists[f[0]] = f[1];
+                    m_playlists[fields[0]] = fields[1];
                     return "true";
                 case "1008": // UploadGameData: user: :SSOO:game:diff:mental:total:avg:counts:graph
-                    if (f.Length < 9 || f[0].Length == 0)
+                    if (fields.Length < 9 || fields[0].Length == 0)
                         return "false";
-                    if (!m_records.ContainsKey(f[0]))
-                        m_records[f[0]] = new List<string[]>();
-                    m_records[f[0]].Add(f);
+                    if (!m_records.ContainsKey(fields[0]))
+                        m_records[fields[0]] = new List<string[]>();
+                    m_records[fields[0]].Add(fields);
                     return "true";
                 case "2001": // DownloadGroupData -> group:group:...
                     return "true:" + string.Join(":", m_seedGroups);
                 case "2002": // DownloadPlaylist: user -> list:last played SSOO (empty when none)
-                    if (!m_playlists.TryGetValue(f[0], out string list))
+                    if (!m_playlists.TryGetValue(fields[0], out string list))
                         return "false";
-                    return "true:" + list + ":" + (m_records.TryGetValue(f[0], out List<string[]> played) ? played.Last()[2] : string.Empty);
+                    return "true:" + list + ":" + (m_records.TryGetValue(fields[0], out List<string[]> played) ? played.Last()[2] : string.Empty);
                 case "2004": // DownloadMental_GameData: user -> SSOO_game_diff_mental_total_avg_counts:...
-                    IEnumerable<string> records = m_records.TryGetValue(f[0], out List<string[]> mine) ? mine.Select(r => string.Join("_", r.Skip(2).Take(7))) : Enumerable.Empty<string>();
+                    IEnumerable<string> records = m_records.TryGetValue(fields[0], out List<string[]> mine) ? mine.Select(r => string.Join("_", r.Skip(2).Take(7))) : Enumerable.Empty<string>();
                     return string.Join(":", new[] { "true" }.Concat(records));
             }
             return "false";

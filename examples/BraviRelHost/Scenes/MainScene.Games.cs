@@ -1,4 +1,4 @@
-// 1.Main scene, part H7: the six mini games and their shared helpers, as the scene holds them.
+// 1.Main scene: the six mini games and their shared helpers, as the scene holds them.
 using System.Collections.Generic;
 using BraviRel_Game;
 using BraviRel_Main;
@@ -152,7 +152,7 @@ namespace BraviRelHost
                     Image flag = SceneKit.Image("Flag", card);
                     Animator turn = SceneKit.Add<Animator>(card);
                     SceneKit.Add<NationalFlagGameButton>(card, "m_num", i, "m_image", flag, "m_animator", turn);
-                    SceneKit.Add<GamesClip>(card, "m_animator", turn, "m_bool", "action", "m_face", flag);
+                    SceneKit.Add<GamesClip>(card, "m_animator", turn, "m_boolName", "action", "m_face", flag);
                 }
                 boards.Add(board);
             }
@@ -289,13 +289,13 @@ namespace BraviRelHost
     public class GamesClip : MonoBehaviour
     {
         [SerializeField] private Animator m_animator;
-        [SerializeField] private string m_bool = "AniOn";
+        [SerializeField] private string m_boolName = "AniOn";
         [SerializeField] private GameObject m_content;
         [SerializeField] private Behaviour m_face;
 
         private void Update()
         {
-            bool on = m_animator.GetBool(m_bool);
+            bool on = m_animator.GetBool(m_boolName);
             if (m_content != null && m_content.activeSelf != on)
             {
                 m_content.SetActive(on);

@@ -1,4 +1,4 @@
-// 1.Main scene, part H8: the training panel and its seven-tab report, as the scene holds them.
+// 1.Main scene: the training panel and its seven-tab report, as the scene holds them.
 using System.Collections.Generic;
 using BraviRel;
 using BraviRel_Main;
@@ -77,7 +77,6 @@ namespace BraviRelHost
             return null;
         }
 
-        // An image with its picture, as the scene's bars, arrows, marks and tab shades have.
         // Grade, two-point chart, ability and scope of one set.
         static void RatingPage<T>(GameObject page) where T : Component
         {

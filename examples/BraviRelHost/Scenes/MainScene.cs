@@ -1,4 +1,4 @@
-// 1.Main scene, part H5: the managers, the menu panels, the carousel, the toggles and the popups, as the scene holds them.
+// 1.Main scene: the managers, the menu panels, the carousel, the toggles and the popups, as the scene holds them.
 using BraviRel;
 using BraviRel_Game;
 using BraviRel_Main;
@@ -10,10 +10,10 @@ namespace BraviRelHost
     public static partial class MainScene
     {
         /// <summary>
-        /// Object names (for H7/H8 and the host's click): panels MainPanel, BrainOlympicsPanel, GameSelectionPanel,
-        /// MentalSelectionPanel, TrainingPanel (H8 fills it), FeedbackPanel (H8); "GameUI" (shown while a game runs, holds
-        /// the GamePlayBack button); popups GameStart, GameOff, SingleGameFeedback (H7 adds the feedback content), Set,
-        /// InternetError; a popup's buttons sit in its "Content" child, shown while it is open. The GameManager's six game fields are H7's; MainUiManager gets the same three mini games here.
+        /// Object names (for BuildGames, BuildTraining and the host's click): panels MainPanel, BrainOlympicsPanel, GameSelectionPanel,
+        /// MentalSelectionPanel, TrainingPanel and FeedbackPanel (BuildTraining fills them); "GameUI" (shown while a game runs, holds
+        /// the GamePlayBack button); popups GameStart, GameOff, SingleGameFeedback (BuildGames adds the feedback content), Set,
+        /// InternetError; a popup's buttons sit in its "Content" child, shown while it is open. BuildGames sets the GameManager's six game fields; MainUiManager gets the same three mini games here.
         /// </summary>
         public static void Build()
         {
@@ -129,23 +129,22 @@ namespace BraviRelHost
         {
             foreach (Toggle toggle in toggles)
             {
-                Toggle own = toggle;
-                own.onValueChanged.AddListener(on =>
+                toggle.onValueChanged.AddListener(on =>
                 {
                     if (!on)
                     {
-                        if (!System.Array.Exists(toggles, t => t.isOn)) own.isOn = true;
+                        if (!System.Array.Exists(toggles, t => t.isOn)) toggle.isOn = true;
                         return;
                     }
                     foreach (Toggle other in toggles)
                     {
-                        if (other != own) other.isOn = false;
+                        if (other != toggle) other.isOn = false;
                     }
                 });
             }
         }
 
-        // A picture the scene shows: an image with a sprite of its name (as MainScene.Training.cs's two-argument one, which it may replace).
+        // A picture the scene shows: an image with a sprite of its name.
         static Image Picture(string name, GameObject parent, bool active = true)
         {
             Image image = SceneKit.Image(name, parent);
@@ -159,7 +158,7 @@ namespace BraviRelHost
             return SceneKit.Add<Animator>(SceneKit.Obj(name, parent, active));
         }
 
-        // The part of a popup its open animation shows ("Content", H7's GamesClip plays the animation).
+        // The part of a popup its open animation shows ("Content"; GamesClip plays the animation).
         static GameObject PopupContent(Animator popup)
         {
             GameObject go = SceneKit.Obj("Content", popup.gameObject, false);
