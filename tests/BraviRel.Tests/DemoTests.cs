@@ -11,7 +11,7 @@ namespace BraviRel.Tests
     public class DemoTests
     {
         [Fact]
-        public void D1_ChainConnectsHeadsetShowsLiveValuesAndSendsCommands()
+        public void ChainConnectsHeadsetShowsLiveValuesAndSendsCommands()
         {
             TestKit.Start("Demo");
             NativeClass.SetBluetooth(true, false);
@@ -41,7 +41,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void D1_ChainStopsWithoutBluetoothAdapter()
+        public void ChainStopsWithoutBluetoothAdapter()
         {
             TestKit.Start("Demo");
             NativeClass.SetBluetooth(false, false);
@@ -60,7 +60,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void D2_SignUpThenLogInAndTakenIdOrEmptyFieldFails()
+        public void SignUpThenLogInAndTakenIdOrEmptyFieldFails()
         {
             TestKit.Start("MemberDemo");
             Host.Click("SignUpButton");
@@ -109,7 +109,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void D3_ButtonFillsNetworkNameAndJoinState()
+        public void ButtonFillsNetworkNameAndJoinState()
         {
             TestKit.Start("NetworkDemo");
             NativeClass.SetNetwork("MOBILE", false);

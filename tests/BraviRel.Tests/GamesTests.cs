@@ -13,7 +13,7 @@ using static BraviRel.Tests.TestKit;
 namespace BraviRel.Tests
 {
     /// <summary>
-    /// M2 (each game from the mind-type OK to the single-game feedback) and M4 (the headset during a game).
+    /// Each game from the mind-type OK to the single-game feedback, and the headset during a game.
     /// </summary>
     public class GamesTests
     {

@@ -14,7 +14,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void M1_PanelsMoveOnAndBackAndBrainMonitorOpens()
+        public void PanelsMoveOnAndBackAndBrainMonitorOpens()
         {
             TestKit.Start("1.Main");
             Host.Click("BrainOlympics");
@@ -58,7 +58,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void M3_PauseFreezesTheGameNoResumesYesReturnsToTheMenu()
+        public void PauseFreezesTheGameNoResumesYesReturnsToTheMenu()
         {
             TestKit.Start("1.Main");
             Host.Click("BrainOlympics");

@@ -65,7 +65,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T1_StartUpShowsTheLoginMenuAfterTheCover()
+        public void StartUpShowsTheLoginMenuAfterTheCover()
         {
             Start(false);
             Assert.True(Active("LoginMenu/Main"));
@@ -74,7 +74,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T2_SignInWelcomesAndClosingLoadsMain_WrongOrEmptyInputFails()
+        public void SignInWelcomesAndClosingLoadsMain_WrongOrEmptyInputFails()
         {
             Start();
             Open("Main/SignInMenu");
@@ -97,7 +97,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T3_AutoLoginSignsInAfterARestart_OfflineShowsInternetError()
+        public void AutoLoginSignsInAfterARestart_OfflineShowsInternetError()
         {
             Start();
             Open("Main/SignInMenu");
@@ -117,7 +117,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T4_FindIdShowsTheIdOnlyForTheRightNameAndMail()
+        public void FindIdShowsTheIdOnlyForTheRightNameAndMail()
         {
             Start();
             Open("Main/SignInMenu");
@@ -144,7 +144,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T5_FindPwMailsTheAccountOnlyForTheRightIdAndMail()
+        public void FindPwMailsTheAccountOnlyForTheRightIdAndMail()
         {
             Start();
             Open("Main/SignInMenu");
@@ -167,7 +167,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T6_CheckIdLocksOnAFreeIdOfSixToTwelveCharacters()
+        public void CheckIdLocksOnAFreeIdOfSixToTwelveCharacters()
         {
             Start();
             Open("Main/SignUpMenu");
@@ -205,7 +205,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T7_MailCheckVerifiesTheMailedCodeOnly()
+        public void MailCheckVerifiesTheMailedCodeOnly()
         {
             Start(false);
             Open("Main/SignUpMenu");
@@ -241,7 +241,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T8_FindGroupListsMatchesAndPutsThePickInTheForm_EmptySearchOrNoServerShowsError()
+        public void FindGroupListsMatchesAndPutsThePickInTheForm_EmptySearchOrNoServerShowsError()
         {
             Start(false);
             Open("Main/SignUpMenu");
@@ -287,7 +287,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T9_SignUpCreatesAnAccountThatSignsIn()
+        public void SignUpCreatesAnAccountThatSignsIn()
         {
             Start(false);
             Open("Main/SignUpMenu");
@@ -336,7 +336,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T10_EachTermsButtonOpensItsPage()
+        public void EachTermsButtonOpensItsPage()
         {
             Start(false);
             Open("Main/SignUpMenu");
@@ -347,7 +347,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void T11_BackReturnsToTheFirstView()
+        public void BackReturnsToTheFirstView()
         {
             Start(false);
             Open("Main/SignInMenu");

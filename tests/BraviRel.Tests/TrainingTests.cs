@@ -14,14 +14,14 @@ using static BraviRel.Tests.TestKit;
 namespace BraviRel.Tests
 {
     /// <summary>
-    /// M5 (a training set against the server) and M6 (its seven-tab report).
+    /// A training set against the server and its seven-tab report.
     /// </summary>
     public class TrainingTests
     {
         const string User = "trainee";
 
         // running focus, shooting, swimming meditation, flag, rowing zen, word, rowing meditation, shooting, swimming zen, flag, word, running focus
-        const string List = "0000/0300/0101/0400/0202/0500/0201/0300/0102/0400/0500/0000";
+        const string Playlist = "0000/0300/0101/0400/0202/0500/0201/0300/0102/0400/0500/0000";
 
         // SSOO:game:difficulty:mental:total:average:counts
         static readonly string[] Set1 = { "0100:00:0:focus:0:60:", "0101:03:1:focus:40:55:8!2!4", "0102:01:1:meditation:0:50:",
@@ -106,7 +106,7 @@ namespace BraviRel.Tests
             Assert.False(Host.Find("FeedbackPage_word/Page02/MentalHigh").activeSelf);
         }
 
-        /// <summary>1.Main for a signed-in player whose server holds List and these records; Training, and the start text shows.</summary>
+        /// <summary>1.Main for a signed-in player whose server holds Playlist and these records; Training, and the start text shows.</summary>
         static void Open(int attention, params string[] records)
         {
             TestKit.Start("1.Main");
@@ -114,7 +114,7 @@ namespace BraviRel.Tests
             Host.Headset(0, attention, 50);
             if (records.Length > 0)
             {
-                Assert.True(Ask<bool>(done => BraviRelDBManager.Instance.ConnectDB_UploadPlaylist(mFlag.UploadPlaylist, User + ":" + List, done)));
+                Assert.True(Ask<bool>(done => BraviRelDBManager.Instance.ConnectDB_UploadPlaylist(mFlag.UploadPlaylist, User + ":" + Playlist, done)));
             }
             foreach (string record in records)
             {

@@ -9,7 +9,7 @@ namespace BraviRel.Tests
     public class UIManagerTests
     {
         [Fact]
-        public void T12_ScreensHistoryBackPopupAndHeadsetWarnings()
+        public void ScreensHistoryBackPopupAndHeadsetWarnings()
         {
             TestKit.Start("0.Title");
             BraviRelUIManager manager = BraviRelUIManager.Instance;
