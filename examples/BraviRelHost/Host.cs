@@ -28,12 +28,12 @@ namespace BraviRelHost
             GameObject inactive = null;
             foreach (GameObject go in Engine.AllObjects)
             {
-                if (go == null || !PathOf(go).EndsWith(nameOrPath, StringComparison.Ordinal))
+                if (go == null)
                 {
                     continue;
                 }
                 string path = PathOf(go);
-                if (path.Length != nameOrPath.Length && path[path.Length - nameOrPath.Length - 1] != '/')
+                if (!path.EndsWith(nameOrPath, StringComparison.Ordinal) || path.Length != nameOrPath.Length && path[path.Length - nameOrPath.Length - 1] != '/')
                 {
                     continue;
                 }

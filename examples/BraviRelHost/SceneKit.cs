@@ -93,13 +93,6 @@ namespace BraviRelHost
             return sprite;
         }
 
-        public static AudioClip Clip(string name)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            return clip;
-        }
-
         public static void ActivateRoots()
         {
             List<KeyValuePair<GameObject, bool>> roots = new List<KeyValuePair<GameObject, bool>>(m_roots);

@@ -22,7 +22,7 @@ namespace BraviRelServer
             return 0;
         }
 
-        private static int PortFromIpdb()
+        public static int PortFromIpdb()
         {
             foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
             {

@@ -69,10 +69,7 @@ namespace UnityEngine
                 foreach ((Component component, JsonElement values) in fields)
                     foreach (JsonProperty property in values.EnumerateObject())
                     {
-                        FieldInfo info = null;
-                        for (Type t = component.GetType(); info == null && t != null; t = t.BaseType)
-                            info = t.GetField(property.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                        if (info == null) throw new ArgumentException(component.GetType().FullName + " has no field " + property.Name);
+                        FieldInfo info = Engine.FieldOf(component.GetType(), property.Name);
                         info.SetValue(component, Value(property.Value, info.FieldType, root));
                     }
                 return root;
