@@ -205,15 +205,6 @@ namespace BraviRel.Tests
             }
         }
 
-        private static void RunUntil(string shown)
-        {
-            for (int frame = 0; frame < 30 * 90 && !Host.Find(shown).activeInHierarchy; frame++)
-            {
-                Engine.Step();
-            }
-            Assert.True(Host.Find(shown).activeInHierarchy, shown);
-        }
-
         private static void Pick(string first, string second)
         {
             Host.Click(first);

@@ -16,7 +16,7 @@ namespace BraviRel.Tests
 
         public static int Port
         {
-            get { return int.Parse(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "ipdb.txt"))[2].Split('=')[1]); }
+            get { return BraviRelServer.Program.PortFromIpdb(); }
         }
 
         public static BraviRelServer.Server Server
@@ -42,10 +42,7 @@ namespace BraviRel.Tests
             com.calrano.thinkgeartest.ThinkgearPlugins.Reset();
             com.calrano.zenrorix.NativeClass.Reset();
             Engine.Reset();
-            if (Directory.Exists(Application.persistentDataPath))
-            {
-                Directory.Delete(Application.persistentDataPath, true);
-            }
+            Directory.Delete(Application.persistentDataPath, true);
             Host.Start(scene);
         }
 
@@ -62,6 +59,18 @@ namespace BraviRel.Tests
         {
             GameObject go = Host.Find(name);
             return go != null && go.activeInHierarchy;
+        }
+
+        /// <summary>
+        /// Steps frames, up to 90 s of game time, until the object shows.
+        /// </summary>
+        public static void RunUntil(string shown)
+        {
+            for (int frame = 0; frame < 30 * 90 && !Host.Find(shown).activeInHierarchy; frame++)
+            {
+                Engine.Step();
+            }
+            Assert.True(Host.Find(shown).activeInHierarchy, shown);
         }
 
         public static string TextOf(string name)

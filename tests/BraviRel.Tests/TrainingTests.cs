@@ -153,15 +153,5 @@ namespace BraviRel.Tests
         {
             return names.Select(name => TextOf(parent + "/" + name)).ToArray();
         }
-
-        static void RunUntil(string shown)
-        {
-            for (int frame = 0; frame < 30 * 90 && !Host.Find(shown).activeInHierarchy; frame++)
-            {
-                Engine.Step();
-            }
-            Assert.True(Host.Find(shown).activeInHierarchy, shown);
-        }
-
     }
 }
